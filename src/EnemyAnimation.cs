@@ -1,0 +1,35 @@
+using UnityEngine;
+
+public class EnemyAnimation : MonoBehaviour
+{
+    Animator anim;
+    BossController bossController;
+
+    void Awake()
+    {
+        anim = GetComponent<Animator>();
+        bossController = GetComponent<BossController>();
+    }
+
+    /// <summary>
+    /// The boss flags are copied into the animator every frame, so any bool set elsewhere for these
+    /// names is replaced by the controller's value.
+    /// </summary>
+    void Update()
+    {
+        SetEnemyAnimation();
+    }
+
+    private void SetEnemyAnimation()
+    {
+        // 动画参数设置
+        anim.SetBool("isGround", bossController.physicsCheck.isGround);
+        anim.SetBool("walkFront", bossController.walkFront);
+        anim.SetBool("walkBack", bossController.walkBack);
+        anim.SetBool("isHurt", bossController.isHurt);
+        anim.SetBool("isDead", bossController.isDead);
+        anim.SetBool("isAttack", bossController.isAttack);
+        anim.SetBool("isSpell", bossController.isSpell);
+        anim.SetBool("isFrozen", bossController.isFrozen);
+    }
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+
+/// <summary>
+/// Clears the boss's spell flag and re-enables the box collider when the spell state ends.
+/// </summary>
+public class EnemySpellFinish : StateMachineBehaviour
+{
+    private BossController _bossController;
+    public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
+    {
+        _bossController = animator.GetComponent<BossController>();
+
+    }
+    public override void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
+    {
+        _bossController.isSpell = false;
+        _bossController.boxColl.enabled = true;
+    }
+}

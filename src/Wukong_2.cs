@@ -1,0 +1,90 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Each array is an ordered sequence of step indices; index values are used as they are written.
+/// </summary>
+[Serializable]
+public class ComboSet
+{
+    public int[] combo0 = { 13 };
+    public int[] combo1 = { 1 };
+    public int[] combo2 = { 13, 6, 9 };
+    public int[] combo3 = { 2, 9 };
+    public int[] combo4 = { 3, 8 };
+    public int[] combo5 = { 6, 7, 8 };
+    public int[] combo6 = { 7, 10 };
+    public int[] combo7 = { 7, 10 };
+    public int[] combo8 = { 12, 9 };
+    public int[] combo9 = { 6, 10, 8, 9 };
+    public int[] combo10 = { 5, 11 };
+    public int[] combo11 = { 5, 9 };
+    public int[] combo12 = { 12, 8, 10 };
+}
+
+public class WuKong2 : Enemy
+{
+    /// <summary>
+    /// Created in Awake rather than serialized, so inspector edits to combos do not reach this
+    /// instance.
+    /// </summary>
+    private ComboSet comboSet;
+
+    [Header("连招数据 (在 Inspector 中配置)")]
+    public ComboStepDefinition[] comboSteps;
+
+    protected override void Awake()
+    {
+        // base.Awake must run first; the state objects below are then assigned over it.
+        base.Awake();
+
+        moveState = new EnemyMoveState();
+        runState = new EnemyRunState();
+        comboState = new EnemyComboState();
+        attackState = new EnemyAttackState();
+        evadeState = new EnemyEvadeState();
+        idleState = new EnemyIdleState();
+        parryState = new EnemyParryState();
+        hurtState = new EnemyHurtState();
+        spellState = new EnemySpellState();
+        comboSet = new ComboSet();
+    }
+    /// <summary>
+    /// Returns the combo for 0 to 12; any other index, including negatives, falls back to combo0.
+    /// </summary>
+    public int[] SkillIndex(int index)
+    {
+        switch (index)
+        {
+            case 0:
+                return comboSet.combo0;
+            case 1:
+                return comboSet.combo1;
+            case 2:
+                return comboSet.combo2;
+            case 3:
+                return comboSet.combo3;
+            case 4:
+                return comboSet.combo4;
+            case 5:
+                return comboSet.combo5;
+            case 6:
+                return comboSet.combo6;
+            case 7:
+                return comboSet.combo7;
+            case 8:
+                return comboSet.combo8;
+            case 9:
+                return comboSet.combo9;
+            case 10:
+                return comboSet.combo10;
+            case 11:
+                return comboSet.combo11;
+            case 12:
+                return comboSet.combo12;
+        }
+        // Returns the shared array itself, so changing its items changes the combo for later
+        // calls.
+        return comboSet.combo0;
+    }
+}

@@ -1,5 +1,4 @@
 using System.Collections;
-using AudioSystem;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,7 +1,6 @@
 using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnityTemplateProjects;
 
 public class BestRecord : MonoBehaviour
 {

@@ -1,5 +1,4 @@
 using System.Collections;
-using PerfectDodgeBorder;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;

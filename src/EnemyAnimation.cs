@@ -3,12 +3,12 @@ using UnityEngine;
 public class EnemyAnimation : MonoBehaviour
 {
     Animator anim;
-    BossController bossController;
+    Enemy bossController;
 
     void Awake()
     {
         anim = GetComponent<Animator>();
-        bossController = GetComponent<BossController>();
+        bossController = GetComponent<Enemy>();
     }
 
     /// <summary>
@@ -24,8 +24,8 @@ public class EnemyAnimation : MonoBehaviour
     {
         // 动画参数设置
         anim.SetBool("isGround", bossController.physicsCheck.isGround);
-        anim.SetBool("walkFront", bossController.walkFront);
-        anim.SetBool("walkBack", bossController.walkBack);
+        anim.SetBool("walkFront", bossController.front);
+        anim.SetBool("walkBack", bossController.back);
         anim.SetBool("isHurt", bossController.isHurt);
         anim.SetBool("isDead", bossController.isDead);
         anim.SetBool("isAttack", bossController.isAttack);

@@ -7,14 +7,12 @@ using UnityEngine;
 [RequireComponent(typeof(Enemy))]
 public class EnemyAttackFinish : StateMachineBehaviour
 {
-    private BossController _bossController;
+    private Enemy _bossController;
     private ForceManager forceManager;
     public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
-        _bossController = animator.GetComponent<BossController>();
+        _bossController = animator.GetComponent<Enemy>();
         forceManager = animator.GetComponent<ForceManager>();
-        // This hook reads BossController, not the Enemy named in the attribute, so both have to be
-        // on the same object.
         _bossController.isAttack = true;
     }
     public override void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)

@@ -6,10 +6,10 @@ using UnityEngine;
 [RequireComponent(typeof(Enemy))]
 public class EnemyEvadeFinish : StateMachineBehaviour
 {
-    private BossController _bossController;
+    private Enemy _bossController;
     public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
-        _bossController = animator.GetComponent<BossController>();
+        _bossController = animator.GetComponent<Enemy>();
         _bossController.isHurt = false;
         // isAttack is reused as a busy flag for the length of the evade.
         _bossController.isAttack = true;

@@ -5,10 +5,10 @@ using UnityEngine;
 /// </summary>
 public class EnemyHurtFinish : StateMachineBehaviour
 {
-    private BossController _bossController;
+    private Enemy _bossController;
     public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
-        _bossController = animator.GetComponent<BossController>();
+        _bossController = animator.GetComponent<Enemy>();
         _bossController.isHurt = true;
     }
 

@@ -7,12 +7,12 @@ using UnityEngine;
 [RequireComponent(typeof(Enemy))]
 public class EnemyParryFinish : StateMachineBehaviour
 {
-    private BossController _bossController;
+    private Enemy _bossController;
     private Data _data;
     public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
         _data = animator.GetComponent<Data>();
-        _bossController = animator.GetComponent<BossController>();
+        _bossController = animator.GetComponent<Enemy>();
         _bossController.isAttack = true;
     }
 

@@ -34,7 +34,7 @@ public class Parry : MonoBehaviour
         if (isParryObject || isEnemy || isSolidStone) { return; }
 
         // 2、获取招架目标的BossController组件
-        BossController otherController = other.GetComponentInParent<BossController>();
+        Enemy otherController = other.GetComponentInParent<Enemy>();
         if (otherController == null) { return; }
 
         // 3、仅玩家角色检测时自身子物体进行招架动作

@@ -2,11 +2,11 @@ using UnityEngine;
 
 public class Spell : MonoBehaviour
 {
-    BossController bossController;
+    Enemy bossController;
 
     private void Awake()
     {
-        bossController = GetComponentInParent<BossController>();
+        bossController = GetComponentInParent<Enemy>();
     }
 
     private void OnTriggerEnter2D(Collider2D other)

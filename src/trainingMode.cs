@@ -5,11 +5,11 @@ using UnityEngine;
 /// </summary>
 public class TrainingMode : MonoBehaviour
 {
-    private BossController bossController;
+    private Enemy bossController;
     public GameObject TrainingBtn;
     private void Awake()
     {
-        bossController=GetComponent<BossController>();
+        bossController=GetComponent<Enemy>();
     }
     void Start()
     {

@@ -61,6 +61,15 @@ public static class Make
         return button;
     }
 
+    /// <summary>Blank placeholder clips in every empty serialized AudioClip field, as the Inspector holds them.</summary>
+    public static T Clips<T>(this T c) where T : Component
+    {
+        for (var t = c.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
+            foreach (var f in t.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
+                if (f.FieldType == typeof(AudioClip) && f.GetValue(c) == null) f.SetValue(c, Assets.Clip(f.Name));
+        return c;
+    }
+
     public static Teleport Teleport(Transform parent, GameSceneEvent back = null) => Obj("Teleport", parent).Add<Teleport>(t =>
     {
         t.sceneLoadEvent = Assets.sceneLoadEvent;

@@ -14,6 +14,7 @@ public static class Scenes
         World.RegisterScene("MainMenu", MainMenu);
         World.RegisterScene("Guide", Guide);
         World.RegisterScene("Menu", Menu);
+        BattleScene.Register();
     }
 
     static void Persistent()

@@ -58,13 +58,17 @@ namespace UnityEngine
     public static class Physics2D
     {
         public static Vector2 gravity = new Vector2(0, -9.81f);
+        /// <summary>Unity's default material friction, slowing a body that rests on a solid.</summary>
+        public const float Friction = 0.4f;
         public const int DefaultRaycastLayers = ~(1 << 2);
         static HashSet<(Collider2D, Collider2D)> contacts = new HashSet<(Collider2D, Collider2D)>();
 
         internal static void Reset() { contacts.Clear(); gravity = new Vector2(0, -9.81f); }
 
+        /// <summary>Enabled colliders on active objects; a body that is not simulated takes its colliders out.</summary>
         static List<Collider2D> Colliders() =>
-            World.Objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<Collider2D>().Where(c => c.enabled).ToList();
+            World.Objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<Collider2D>()
+                .Where(c => c.enabled && (c.attachedRigidbody == null || c.attachedRigidbody.simulated)).ToList();
 
         static bool Overlap((Vector2 c, Vector2 h) a, (Vector2 c, Vector2 h) b) =>
             Math.Abs(a.c.x - b.c.x) < a.h.x + b.h.x && Math.Abs(a.c.y - b.c.y) < a.h.y + b.h.y;
@@ -109,6 +113,11 @@ namespace UnityEngine
                 float sign = a.c.y >= b.c.y ? 1 : -1;
                 rb.transform.position = new Vector3(p.x, p.y + sign * py, p.z);
                 if (rb.velocity.y * sign < 0) rb.velocity.y = 0;
+                if (sign > 0)
+                {
+                    float slow = Friction * Math.Abs(gravity.y * rb.gravityScale) * Time.fixedDeltaTime;
+                    rb.velocity.x = Math.Abs(rb.velocity.x) <= slow ? 0 : rb.velocity.x - Math.Sign(rb.velocity.x) * slow;
+                }
             }
             else
             {

@@ -109,7 +109,7 @@ public static class BattleScene
 
         // ---------------- the player ----------------
         var player = Body("Player", "Player", -60, new Vector2(12, 30), Animators.Player());
-        var data = Health(player, 500, 60, 0.6f, 0.2f);
+        var data = Health(player, 500, 60, 0.3f, 0.2f);
         var anim = player.Add<PlayerAnimation>();
         var audio = player.Add<PlayerAudio>(a => { a.enemyAudioEvent = Assets.enemyFXEvent; a.playerAudioEvent = Assets.playerFXEvent; a.uiAudioEvent = Assets.uiFXEvent; }).Clips();
         var character = player.Add<Character>();
@@ -209,10 +209,11 @@ public static class BattleScene
             point.position = new Vector3(x, 100);
             dynamic s = go.Add<T>();
             s.chosenBallPrefab = Assets.chosenBallPrefab;
-            s.childPrefabs1 = new[] { slashBall, standBall, jabBall, dingBall, stoneBall };
-            s.childPrefabs2 = new[] { slashBall, dingBall, stoneBall };
-            s.childPrefabs3 = new[] { standBall, dingBall, stoneBall };
-            s.childPrefabs4 = new[] { jabBall, dingBall, stoneBall };
+            GameObject[] Set(params GameObject[] staffs) => staffs.Concat(staffs).Concat(staffs.Length == 1 ? staffs.Concat(staffs).Concat(staffs).Concat(staffs) : staffs.Take(0)).Append(dingBall).Append(stoneBall).ToArray();
+            s.childPrefabs1 = Set(slashBall, standBall, jabBall);
+            s.childPrefabs2 = Set(slashBall);
+            s.childPrefabs3 = Set(standBall);
+            s.childPrefabs4 = Set(jabBall);
             s.character = character;
             s.spawnInterval = 3f;
             s.spawnPoint = point;

@@ -85,7 +85,8 @@ public static class Host
         if (go == null) return $"No object '{name}'";
         var anim = go.GetComponent<Animator>();
         var text = $"{go.name}: active={go.activeInHierarchy} position={go.transform.position}" +
-                   (anim != null ? $" state={anim.currentState}@{anim.normalizedTime:0.00}" : "");
+                   (anim != null ? $" state={anim.currentState}@{anim.normalizedTime:0.00}" : "") +
+                   (go.transform.childCount > 0 ? $"\n  children: {string.Join(", ", go.transform.Cast<Transform>().Select(c => c.name + $" {c.position}"))}" : "");
         foreach (var c in go.GetComponents<Component>().Skip(1))
         {
             var t = c.GetType();

@@ -277,7 +277,6 @@ namespace StandIn
             Time._time += Time._deltaTime;
 
             foreach (var op in sceneOps.ToList()) { sceneOps.Remove(op); op(); }
-            Keyboard.ProcessQueued();
             RunStarts();
 
             fixedAccumulator += Time._deltaTime;
@@ -292,6 +291,9 @@ namespace StandIn
             }
             if (steps > 200) fixedAccumulator = 0;
 
+            // Input events come after the fixed steps and before Update, as the Input System's
+            // dynamic update delivers them.
+            Keyboard.ProcessQueued();
             RunStarts();
             foreach (var c in Live()) if (Enabled(c) && c.started) Send(c, "Update");
             RunCoroutines();

@@ -23,6 +23,7 @@ public abstract class BattleTest : GameTest
     protected void HoldBoss(float heroX, float bossX)
     {
         Boss.trainingMode = true;
+        Boss.SwitchState(NPCstate.idle);
         Hero.transform.position = new Vector3(heroX, 0);
         Boss.transform.position = new Vector3(bossX, 0);
         Boss.transform.localScale = new Vector3(bossX > heroX ? -1 : 1, 1, 1);

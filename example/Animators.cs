@@ -76,8 +76,10 @@ public static class Animators
         Attack("heavyAttack2", 1.4f, near).Message(0.5f, "ProduceBladeQi", 2);
         Attack("heavyAttack3", 1.4f, near).Message(0.5f, "ProduceBladeQi", 3);
         Attack("normalSlash", 0.9f, near);
-        foreach (var g in new[] { "slashGuard1", "slashGuard2", "standGuard1", "standGuard2", "jabGuard2" })
-            c.State(g, 0.9f).With<EnemyParryFinish>().Show(g, 0.3f, 0.6f).Show("ParryBox", 0.1f, 0.6f)
+        // TrainingMode plays the first guard slash by its state name, slash-guard-1.
+        foreach (var (g, box) in new[] { ("slashGuard1", "slashGuard1"), ("slash-guard-1", "slashGuard1"), ("slashGuard2", "slashGuard2"),
+                                         ("standGuard1", "standGuard1"), ("standGuard2", "standGuard2"), ("jabGuard2", "jabGuard2") })
+            c.State(g, 0.9f).With<EnemyParryFinish>().Show(box, 0.3f, 0.6f).Show("ParryBox", 0.1f, 0.6f)
                 .Message(0.1f, tiger ? "XTPFrontDistanceForce3" : "XFrontDistanceForce3");
         c.State("solidStone", 1.5f).With<EnemySpellFinish>().Message(0.05f, "StartChange").Show("StoneBox", 0.05f, 0.95f);
         foreach (var e in new[] { "appel", "evadeFront", "evadeBack" })

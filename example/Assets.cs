@@ -18,6 +18,7 @@ public static class Assets
     public static DaSheng_ToughLevel daShengToughLevel;
     public static HXF_ToughLevel hxfToughLevel;
     public static GameSceneEvent mainMenu, menu, guide, daSheng, tigerPioneer, train;
+    public static ComboStepDefinition[] comboSteps;
     public static AudioMixer mixer;
 
     public static void Create()
@@ -40,6 +41,14 @@ public static class Assets
         chosenBallPrefab = So<ChosenBallPrefab>("ChosenBallPrefab");
         daShengToughLevel = So<DaSheng_ToughLevel>("DaSheng_ToughLevel");
         hxfToughLevel = So<HXF_ToughLevel>("HXF_ToughLevel");
+        // The difficulty assets as saved in the editor: at the first level.
+        daShengToughLevel.SetToughLevel_xingzhe();
+        hxfToughLevel.SetToughLevel_xingzhe();
+        comboSteps = new[]
+        {
+            Step(1, "slash", attack: true, heavy: true), Step(2, "jab", attack: true), Step(3, "solidStone", spell: true),
+            Step(4, "appel", evade: true, appelAudio: true), Step(5, "evadeFront", evade: true, dodgeAudio: true),
+        };
         mainMenu = Scene("MainMenu", SceneType.Menu);
         menu = Scene("Menu", SceneType.Menu);
         guide = Scene("Guide", SceneType.Menu);
@@ -54,6 +63,14 @@ public static class Assets
         var so = ScriptableObject.CreateInstance<T>();
         so.name = name;
         return so;
+    }
+
+    static ComboStepDefinition Step(int id, string state, bool attack = false, bool heavy = false, bool spell = false, bool evade = false, bool appelAudio = false, bool dodgeAudio = false)
+    {
+        var step = So<ComboStepDefinition>("ComboStep_" + state);
+        (step.stepId, step.animStateName, step.animTriggerName) = (id, state, state);
+        (step.isAttack, step.isHeavyAttack, step.isSpell, step.isEvade, step.playAppelAudio, step.playDodgeAudio) = (attack, heavy, spell, evade, appelAudio, dodgeAudio);
+        return step;
     }
 
     static GameSceneEvent Scene(string key, SceneType type)

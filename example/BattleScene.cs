@@ -19,6 +19,8 @@ public static class BattleScene
     public static void Register()
     {
         World.RegisterScene("DaSheng", () => Build(Variant.DaSheng));
+        World.RegisterScene("TigerPioneer", () => Build(Variant.TigerPioneer));
+        World.RegisterScene("Train", () => Build(Variant.Train));
     }
 
     static void Solid(string name, Vector3 at, Vector2 size, bool enabled = true, string tag = "Untagged", bool trigger = false)
@@ -142,11 +144,17 @@ public static class BattleScene
         {
             a.enemyAudioEvent = Assets.enemyFXEvent; a.playerAudioEvent = Assets.playerFXEvent; a.uiAudioEvent = Assets.uiFXEvent;
         }).Clips();
-        var enemy = boss.Add<WuKong2>(w => { w.walkSpeed = 30; w.runSpeed = 70; w.hurtForce = 30; w.evadeForce = 40; w.appelForce = 40; w.cameraShakeEvent = Assets.cameraShakeEvent; });
+        // The first commit holds no other AI, and no other difficulty hook, for the tiger.
+        var enemy = boss.Add<WuKong2>(w =>
+        {
+            (w.walkSpeed, w.runSpeed, w.hurtForce, w.evadeForce, w.appelForce) = (30, 70, 30, 40, 40);
+            w.cameraShakeEvent = Assets.cameraShakeEvent;
+            w.toughLevel = Assets.daShengToughLevel;
+            w.comboSteps = Assets.comboSteps;
+        });
         boss.Add<EnemyAnimation>();
-        var tough = Assets.daShengToughLevel.xingzhe_DamageDict;
         foreach (var s in new[] { "slash", "stand", "jab", "heavyAttack2", "heavyAttack3", "normalSlash", "slashGuard1", "slashGuard2", "standGuard1", "standGuard2", "jabGuard2" })
-            Hitbox(boss, s, "Untagged", tough.TryGetValue(s, out var dmg) ? dmg : 30, new Vector2(30, 20), new Vector2(50, 36), strong: s.StartsWith("heavy"));
+            Hitbox(boss, s, "Untagged", 30, new Vector2(30, 20), new Vector2(50, 36), strong: s.StartsWith("heavy"));
         Box(boss, "ParryBox", "parry", new Vector2(20, 21), new Vector2(24, 40)).Add<Parry>();
         Box(boss, "StoneBox", "solidStone", new Vector2(0, 23), new Vector2(22, 44)).Add<Spell>();
         var bossLight = Light<MultiAttack>(boss, "BossMultiAttackLight");
@@ -177,6 +185,14 @@ public static class BattleScene
         var canvas = Canvas("BattleCanvas").transform;
         var teleport = Teleport(canvas);
         var ui = Obj("UIManager", canvas).Add<UIManager>();
+        if (variant == Variant.Train)
+        {
+            var buttons = Obj("TrainingButtons", canvas, active: false, ui: true);
+            var training = boss.Add<TrainingMode>(t => t.TrainingBtn = buttons);
+            Button("SlashTrainButton", buttons.transform, "劈", training.SlashTrain);
+            Button("StandTrainButton", buttons.transform, "立", training.StandTrain);
+            Button("JabTrainButton", buttons.transform, "戳", training.JabTrain);
+        }
         var statBar = Obj("PlayerStatBar", canvas, ui: true).Add<PlayerStatBar>(p =>
         {
             p.healthImage = Image("PlayerHealth", p.transform);

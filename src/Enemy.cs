@@ -259,6 +259,7 @@ public class Enemy : MonoBehaviour
         }
         else
         {
+            isPlayerAttack = true;
             if (ballCount >= 2)
             {
                 StartCoroutine(WaitPlayerAttack(1.2f));

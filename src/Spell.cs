@@ -33,7 +33,7 @@ public class Spell : MonoBehaviour
 
         Character character = GetComponentInParent<Character>();
         Attack attack = other.GetComponent<Attack>();
-        if (character != null && attack != null)
+        if (attack != null)
         {
             // An enemy's stone skin breaks at 25 damage or more, a player's only at 50 or more.
             if (attack.Damage >= 25 && gameObject.transform.parent.gameObject.CompareTag("Enemy"))

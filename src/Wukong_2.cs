@@ -33,6 +33,9 @@ public class WuKong2 : Enemy
     [Header("连招数据 (在 Inspector 中配置)")]
     public ComboStepDefinition[] comboSteps;
 
+    [Header("难度数值")]
+    public DaSheng_ToughLevel toughLevel;
+
     protected override void Awake()
     {
         // base.Awake must run first; the state objects below are then assigned over it.
@@ -48,6 +51,14 @@ public class WuKong2 : Enemy
         hurtState = new EnemyHurtState();
         spellState = new EnemySpellState();
         comboSet = new ComboSet();
+
+        // 按当前难度设定血量、爆防值和各攻击判定的伤害
+        data.maxHealth = toughLevel.maxHealth;
+        data.guard = toughLevel.maxGuard;
+        var damageDict = toughLevel.currentToughLevel == DaSheng_ToughLevel.ToughLevel.qitian ? toughLevel.qitian_DamageDict
+            : toughLevel.currentToughLevel == DaSheng_ToughLevel.ToughLevel.rusheng ? toughLevel.rusheng_DamageDict : toughLevel.xingzhe_DamageDict;
+        foreach (var attack in GetComponentsInChildren<Attack>(true))
+            if (damageDict.TryGetValue(attack.name, out var damage)) attack.Damage = damage;
     }
     /// <summary>
     /// Returns the combo for 0 to 12; any other index, including negatives, falls back to combo0.

@@ -26,7 +26,7 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => World.Print(message?.ToString() ?? "Null");
-        public static void LogWarning(object message, Object context = null) => World.Print("Warning: " + message);
+        public static void LogWarning(object message, Object context = null) => World.Print("Warning: " + message + (context != null ? $" ({context.name})" : ""));
         public static void LogError(object message, Object context = null) => World.Print("Error: " + message);
     }
 

@@ -85,7 +85,7 @@ public class BossMenuTests : GameTest
         Assert.Equal("齐天", Assets.combatRecord.difficulty);
         Assert.Null(LongPressToBegin.CurrentlySelected);
         Run("wait 1");
-        Assert.Contains("Scene 'TigerPioneer' has no builder in this host; nothing was loaded.", Log);
+        Assert.Equal(new[] { "Persistent", "TigerPioneer" }, World.LoadedScenes);
     }
 
     [Fact]

@@ -6,6 +6,7 @@ using Cinemachine;
 using StandIn;
 using TMPro;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.Rendering;
 using UnityEngine.Rendering.Universal;
 using UnityEngine.UI;
@@ -89,6 +90,20 @@ public static class BattleScene
         var attack = go.Add<Attack>(a => a.Damage = damage);
         if (strong) go.Add<StrongAttack>().cameraShakeEvent = Assets.cameraShakeEvent;
         return attack;
+    }
+
+    /// <summary>A touch area of the battle or panel layout at a screen point, with its events wired.</summary>
+    static T Touch<T>(string name, Transform parent, float x, float y, UnityAction down, UnityAction held = null, UnityAction up = null) where T : Component
+    {
+        var go = parent.Find(name)?.gameObject ?? Obj(name, parent, ui: true);
+        go.transform.position = new Vector3(x, y);
+        go.GetComponent<RectTransform>().sizeDelta = new Vector2(120, 100);
+        var area = go.Add<T>();
+        dynamic events = area;
+        events.touchEvent.AddListener(down);
+        if (held != null) events.performEvent.AddListener(held);
+        if (up != null) events.canceltouchEvent.AddListener(up);
+        return area;
     }
 
     static T Light<T>(GameObject owner, string name) where T : Component
@@ -244,6 +259,8 @@ public static class BattleScene
         {
             w.de = Image("De", w.transform); w.sheng = Image("Sheng", w.transform);
             w.information = Obj("WinInformation", w.transform, active: false, ui: true);
+            w.information.Add<Image>();
+            w.information.Add<UIFadeIn>().fadeDuration = 0.3f;
             w.bossName = Obj("WinBossName", w.transform, active: false, ui: true);
         });
         var lose = Obj("BattleLoseEffect", canvas, ui: true).Add<BattleLoseEffect>(l =>
@@ -311,6 +328,32 @@ public static class BattleScene
         Button("ViewGuideButton", pausePanel.transform, "指南", ui.ViewGuideWhenPause);
         Button("PauseBackToMenuButton", pausePanel.transform, "返回", teleport.BackToMenu);
         Button("TurnOffGuideButton", guidePanel.transform, "关闭", ui.TurnOffGuide);
+        pausePanel.Add<AudioDefinition>(a => { a.audioEvent = Assets.uiFXEvent; a.audioClip = Assets.Clip("pause"); a.playOnEnable = true; });
+
+        // The mobile layout: touch areas for moving, the moves, the spells, the skill balls' row and pause,
+        // and the panels' buttons for fingers while a panel is open.
+        var joy = mobile.mobilejoyStick.transform;
+        Touch<TouchAreaController>("WalkLeftArea", joy, 150, 300, character.Walk_Left, character.Walk_Left, character.CancelMove);
+        Touch<TouchAreaController>("WalkRightArea", joy, 300, 300, character.Walk_Right, character.Walk_Right, character.CancelMove);
+        Touch<TouchAreaController>("RunLeftArea", joy, 150, 450, character.Run_Left, character.Run_Left, character.CancelMove);
+        Touch<TouchAreaController>("RunRightArea", joy, 300, 450, character.Run_Right, character.Run_Right, character.CancelMove);
+        var ops = mobile.operate_Btn.transform;
+        Touch<TouchAreaController>("AttackArea", ops, 1600, 300, character.NormalAttack);
+        Touch<TouchAreaController>("JumpArea", ops, 1750, 300, character.Jump);
+        Touch<TouchAreaController>("AppelArea", ops, 1600, 450, character.Appel);
+        Touch<TouchAreaController>("EvadeArea", ops, 1750, 450, character.Evade);
+        Touch<TouchAreaController>("DrinkArea", ops, 1450, 300, character.Drink);
+        Touch<TouchAreaController>("Fashu1Area", mobile.mobile_fashu_Btn.transform, 1450, 450, character.Fashu1);
+        Touch<TouchAreaController>("Fashu2Area", mobile.mobile_fashu_Btn.transform, 1450, 600, character.Fashu2);
+        UnityAction[] skills = { character.One_Mobile, character.Two_Mobile, character.Three_Mobile, character.Four_Mobile, character.Five_Mobile,
+                                 character.Six_Mobile, character.Seven_Mobile, character.Eight_Mobile, character.Nine_Mobile, character.Ten_Mobile };
+        for (int i = 0; i < skills.Length; i++)
+            Touch<TouchAreaController>($"Skill{i + 1}Area", mobile.mobileSkill_Btn.transform, 1700 - 140 * i, 100, skills[i]);
+        Touch<TouchAreaController>("PauseArea", mobile.mobile_setting.transform, 1850, 1000, ui.TogglePausePanel);
+        Touch<UITouchAreaController>("ResumeButton", pausePanel.transform, 960, 750, ui.TogglePausePanel);
+        Touch<UITouchAreaController>("ViewGuideButton", pausePanel.transform, 960, 350, ui.ViewGuideWhenPause);
+        Touch<UITouchAreaController>("PauseBackToMenuButton", pausePanel.transform, 960, 200, teleport.BackToMenu);
+        Touch<UITouchAreaController>("TurnOffGuideButton", guidePanel.transform, 960, 200, ui.TurnOffGuide);
         ui.playerStatBar = statBar; ui.enemyStatBar = enemyBar;
         ui.pausePanel = pausePanel; ui.guidePanel = guidePanel; ui.volumeSlider = volumeSlider;
         ui.mobileUIController = mobile;
@@ -346,6 +389,7 @@ public static class BattleScene
 
         // ---------------- the Inspector's event wiring ----------------
         data.OnTakeDamage.AddListener(character.GetHurt);
+        data.OnTakeDamage.AddListener(_ => Assets.cameraShakeEvent.RaisedEvent());
         data.OnTakeLightDamage.AddListener(character.GetHurt);
         data.OnParry.AddListener(parryLight.ActivateParryLight);
         data.OnPerfectDodge.AddListener(_ => character.PerfectDodge());

@@ -114,9 +114,8 @@ public class AudioManager : MonoBehaviour
             if (BGMSource.clip.length - BGMSource.time <= 1)
             {
                 // 开始淡出
-                StartCoroutine(FadeOutMusic(1f));
                 // 等待淡出完成
-                yield return new WaitForSeconds(1f);
+                yield return StartCoroutine(FadeOutMusic(1f));
                 // 重置并开始新的播放
                 BGMSource.Play();
                 StartCoroutine(FadeInMusic(1f));

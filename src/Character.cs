@@ -130,7 +130,7 @@ public class Character : MonoBehaviour
     }
     void Update()
     {
-        inputDirection = inputControl.PlayerInput.Move.ReadValue<Vector2>();
+        inputDirection = inputControl.PlayerInput.Move.ReadValue<Vector2>() + mobileDirection;
 
         // When there is no horizontal input, the direction falls back to facing away from the
         // current facing, so dodges and guard counters with no input move backward. Example:

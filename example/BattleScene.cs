@@ -266,9 +266,8 @@ public static class BattleScene
         var lose = Obj("BattleLoseEffect", canvas, ui: true).Add<BattleLoseEffect>(l =>
         {
             l.fadeDuration = 1; l.audioEvent = Assets.uiFXEvent;
-            var t = typeof(BattleLoseEffect);
-            t.GetField("fadePanel", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(l, Image("LoseFadePanel", l.transform, color: Color.clear));
-            t.GetField("gameOverImage", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(l, Image("GameOverImage", l.transform));
+            Field(l, "fadePanel", Image("LoseFadePanel", l.transform, color: Color.clear));
+            Field(l, "gameOverImage", Image("GameOverImage", l.transform));
         }).Clips();
 
         var pausePanel = Obj("PausePanel", canvas, active: false, ui: true);
@@ -300,10 +299,9 @@ public static class BattleScene
         });
         var prepare = Obj("PrepareToFight", canvas, ui: true).Add<PrepareToFight>(p =>
         {
-            var t = typeof(PrepareToFight);
             foreach (var n in new[] { "three", "two", "one", "fight", "backGround" })
-                t.GetField(n, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(p, Image("Count_" + n, p.transform, enabled: false));
-            t.GetField("fadeDuration", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(p, 1f);
+                Field(p, n, Image("Count_" + n, p.transform, enabled: false));
+            Field(p, "fadeDuration", 1f);
             p.pausePanel = pausePanel;
             p.UIAudioEvent = Assets.uiFXEvent; p.BGMAudioEvent = Assets.bgmEvent;
             p.BeginToFight.AddListener(character.GameBegin);

@@ -70,6 +70,10 @@ public static class Make
         return c;
     }
 
+    /// <summary>A private [SerializeField] value, as the Inspector sets it.</summary>
+    public static void Field(object target, string name, object value) =>
+        target.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(target, value);
+
     public static Teleport Teleport(Transform parent, GameSceneEvent back = null) => Obj("Teleport", parent).Add<Teleport>(t =>
     {
         t.sceneLoadEvent = Assets.sceneLoadEvent;

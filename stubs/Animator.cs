@@ -92,7 +92,6 @@ namespace UnityEngine
         public float GetFloat(string name) => floats.TryGetValue(name, out var v) ? v : 0;
         public void SetTrigger(string name) { if (!triggers.Contains(name)) triggers.Add(name); }
         public void ResetTrigger(string name) => triggers.Remove(name);
-        public bool HasTrigger(string name) => triggers.Contains(name);
 
         public void Play(string name, int layer = -1, float normalizedTime = 0) => pendingPlay = (name, normalizedTime);
         public void CrossFade(string name, float transitionDuration, int layer = -1, float normalizedTimeOffset = 0) => pendingPlay = (name, normalizedTimeOffset);

@@ -57,12 +57,9 @@ namespace UnityEngine
         internal static void Forget() => data = null;
 
         public static void SetFloat(string key, float v) => Data[key] = "f" + v.ToString("R", CultureInfo.InvariantCulture);
-        public static void SetInt(string key, int v) => Data[key] = "i" + v.ToString(CultureInfo.InvariantCulture);
         public static void SetString(string key, string v) => Data[key] = "s" + v;
         public static float GetFloat(string key, float defaultValue = 0) =>
             Data.TryGetValue(key, out var s) && s[0] == 'f' ? float.Parse(s.Substring(1), CultureInfo.InvariantCulture) : defaultValue;
-        public static int GetInt(string key, int defaultValue = 0) =>
-            Data.TryGetValue(key, out var s) && s[0] == 'i' ? int.Parse(s.Substring(1), CultureInfo.InvariantCulture) : defaultValue;
         public static string GetString(string key, string defaultValue = "") =>
             Data.TryGetValue(key, out var s) && s[0] == 's' ? s.Substring(1) : defaultValue;
         public static bool HasKey(string key) => Data.ContainsKey(key);

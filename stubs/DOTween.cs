@@ -14,8 +14,7 @@ namespace DG.Tweening
         internal Object target;
         internal float duration, elapsed;
         internal Action<float, float> apply;
-        public bool active => elapsed < duration;
-        public void Kill() => DOTween.tweens.Remove(this);
+        internal bool active => elapsed < duration;
     }
     public class Tweener : Tween { }
 

@@ -132,10 +132,7 @@ namespace UnityEngine.InputSystem
             public readonly InputAction action;
             readonly InputActionPhase ph;
             internal CallbackContext(InputAction a, InputActionPhase p) { action = a; ph = p; }
-            public InputActionPhase phase => ph;
-            public bool started => ph == InputActionPhase.Started;
             public bool performed => ph == InputActionPhase.Performed;
-            public bool canceled => ph == InputActionPhase.Canceled;
             public T ReadValue<T>() where T : struct => action.ReadValue<T>();
         }
     }
@@ -155,10 +152,8 @@ namespace UnityEngine.InputSystem.EnhancedTouch
 {
     public static class EnhancedTouchSupport
     {
-        static int count;
-        public static bool enabled => count > 0;
-        public static void Enable() => count++;
-        public static void Disable() => count = Math.Max(0, count - 1);
+        public static void Enable() { }
+        public static void Disable() { }
     }
 
     public class Finger

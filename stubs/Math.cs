@@ -99,7 +99,6 @@ namespace UnityEngine
         public static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;
         public static float Max(float a, float b) => a > b ? a : b;
         public static int Max(int a, int b) => a > b ? a : b;
-        public static float Min(float a, float b) => a < b ? a : b;
         public static float Abs(float v) => MathF.Abs(v);
         public static int CeilToInt(float v) => (int)MathF.Ceiling(v);
         public static bool Approximately(float a, float b) => MathF.Abs(b - a) < MathF.Max(1e-6f * MathF.Max(MathF.Abs(a), MathF.Abs(b)), 1.1e-44f);
@@ -110,6 +109,5 @@ namespace UnityEngine
         internal static System.Random rng = new System.Random(0);
         /// <summary>Integer range with the maximum excluded, as in Unity.</summary>
         public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
-        public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
     }
 }

@@ -49,9 +49,7 @@ namespace UnityEngine
     public struct RaycastHit2D
     {
         public Collider2D collider;
-        public Vector2 point;
         public float distance;
-        public Transform transform => collider != null ? collider.transform : null;
         public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
     }
 
@@ -178,7 +176,7 @@ namespace UnityEngine
                     if (tmin > tmax) hit = false;
                 }
                 if (hit && tmin < best.distance)
-                    best = new RaycastHit2D { collider = c, distance = tmin, point = origin + d * tmin };
+                    best = new RaycastHit2D { collider = c, distance = tmin };
             }
             return best.collider == null ? default : best;
         }

@@ -15,28 +15,18 @@ namespace UnityEngine.SceneManagement
 
 namespace UnityEngine.ResourceManagement.ResourceProviders
 {
-    public struct SceneInstance
-    {
-        public string key;
-        public override string ToString() => key;
-    }
+    public struct SceneInstance { }
 }
 
 namespace UnityEngine.ResourceManagement.AsyncOperations
 {
-    public enum AsyncOperationStatus { None, Succeeded, Failed }
-
     public class AsyncOperationHandle<T> : IEnumerator, IStandInOperation
     {
         public bool IsDone { get; private set; }
-        public T Result { get; private set; }
-        public AsyncOperationStatus Status { get; private set; }
         public event Action<AsyncOperationHandle<T>> Completed;
 
-        internal void Complete(T result, bool ok)
+        internal void Complete()
         {
-            Result = result;
-            Status = ok ? AsyncOperationStatus.Succeeded : AsyncOperationStatus.Failed;
             IsDone = true;
             World.Guard(() => Completed?.Invoke(this));
         }
@@ -61,7 +51,7 @@ namespace UnityEngine.AddressableAssets
         {
             var h = new AsyncOperationHandle<SceneInstance>();
             var key = RuntimeKey.ToString();
-            World.QueueSceneOp(() => { World.UnloadScene(key); h.Complete(new SceneInstance { key = key }, true); });
+            World.QueueSceneOp(() => { World.UnloadScene(key); h.Complete(); });
             return h;
         }
         public override string ToString() => RuntimeKey.ToString();
@@ -73,7 +63,7 @@ namespace UnityEngine.AddressableAssets
         {
             var k = (key is AssetReference r ? r.RuntimeKey : key).ToString();
             var h = new AsyncOperationHandle<SceneInstance>();
-            World.QueueSceneOp(() => h.Complete(new SceneInstance { key = k }, World.LoadScene(k, loadMode == LoadSceneMode.Single)));
+            World.QueueSceneOp(() => { World.LoadScene(k, loadMode == LoadSceneMode.Single); h.Complete(); });
             return h;
         }
     }

@@ -402,7 +402,7 @@ namespace StandIn
 
         internal static void QueueSceneOp(Action op) => sceneOps.Add(op);
 
-        internal static bool LoadScene(string key, bool single)
+        internal static void LoadScene(string key, bool single)
         {
             if (single)
             {
@@ -413,7 +413,7 @@ namespace StandIn
             if (!builders.TryGetValue(key, out var build))
             {
                 Print($"Scene '{key}' has no builder in this host; nothing was loaded.");
-                return false;
+                return;
             }
             loadedScenes.Add(key);
             if (single || activeScene == null) activeScene = key;
@@ -423,7 +423,6 @@ namespace StandIn
             Guard(build);
             buildingScene = save;
             EndBuild();
-            return true;
         }
 
         internal static void UnloadScene(string key)

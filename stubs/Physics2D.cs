@@ -74,7 +74,8 @@ namespace UnityEngine
         internal static void Step(float dt)
         {
             var colliders = Colliders();
-            var solids = colliders.Where(c => !c.isTrigger && c.attachedRigidbody == null).ToList();
+            var bodyOf = colliders.ToDictionary(c => c, c => c.attachedRigidbody);
+            var solids = colliders.Where(c => !c.isTrigger && bodyOf[c] == null).ToList();
             foreach (var rb in World.Objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<Rigidbody2D>().ToList())
             {
                 if (!rb.simulated) continue;
@@ -91,7 +92,7 @@ namespace UnityEngine
                 {
                     Collider2D a = colliders[i], b = colliders[j];
                     if (!a.isTrigger && !b.isTrigger) continue;
-                    Rigidbody2D ra = a.attachedRigidbody, rb = b.attachedRigidbody;
+                    Rigidbody2D ra = bodyOf[a], rb = bodyOf[b];
                     if ((ra == null && rb == null) || ra == rb) continue;
                     if (Overlap(a.Box, b.Box)) now.Add((a, b));
                 }

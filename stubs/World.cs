@@ -138,7 +138,6 @@ namespace StandIn
                      .FirstOrDefault(x => x.Name == name && x.GetParameters().Length <= 1);
             return methods[(t, name)] = m;
         }
-        internal static bool Has(Component c, string name) => Find(c.GetType(), name) != null;
 
         internal static void Send(Component c, string name, object arg = null)
         {

@@ -11,6 +11,9 @@ public static class Animators
     static AnimatorState Swing(this AnimatorState s, string hitbox, float from = 0.25f, float to = 0.5f) =>
         s.Show(hitbox, from, to).Show("ParryBox", from - 0.1f, to).Message(from - 0.1f, "StartTrail").Message(to, "StopTrail");
 
+    /// <summary>The clip's end turns the body box back on that the move's code switched off.</summary>
+    static AnimatorState BodyBack(this AnimatorState s) => s.At(0.9f, a => Hero(a).boxColl.enabled = true);
+
     public static RuntimeAnimatorController Player()
     {
         var c = new RuntimeAnimatorController { name = "Player", defaultState = "idle" };
@@ -30,21 +33,24 @@ public static class Animators
         c.State("heavyAttack2", 0.9f).With<AttackFinish>().Swing("HeavyAttack", 0.3f, 0.6f).Message(0.1f, "QuickCharge", 2).Message(0.7f, "EndCharge");
         c.State("heavyAttack3", 0.9f).With<AttackFinish>().Swing("HeavyAttack", 0.3f, 0.6f);
         c.State("downATK_1", 0.6f).With<AttackFinish>().Swing("DownAtk", 0.2f, 0.5f);
-        c.State("downKick_1", 0.6f).With<downKick>().Show("DownKick", 0.1f, 0.6f);
+        c.State("downKick_1", 0.6f).With<downKick>().With<AttackFinish>().Show("DownKick", 0.1f, 0.6f);
         c.State("downKick_2", 0.5f).With<AttackFinish>().Message(0.1f, "XBackForce1");
         foreach (var g in new[] { "slashGuard1", "standGuard1", "jabGuard2" })
-            c.State(g, 0.8f).With<ParryFinish>().Swing("GuardAttack", 0.2f, 0.5f).Message(0.3f, "NextCombo");
+        {
+            var s = c.State(g, 0.8f).With<ParryFinish>().Swing("GuardAttack", 0.2f, 0.5f).Message(0.3f, "NextCombo");
+            if (g != "slashGuard1") s.BodyBack();
+        }
         foreach (var g in new[] { "slashGuard2", "standGuard2" })
             c.State(g, 0.9f).With<ParryFinish>().Swing("GuardAttack", 0.25f, 0.55f);
         foreach (var e in new[] { "evadeFront", "evadeBack" })
             c.State(e, 0.5f).With<EvadeFinish>().Message(0.05f, "DodgeForce").Show("PerfectDodgeBox", 0f, 0.5f);
-        c.State("appel", 0.6f).With<EvadeFinish>().Message(0.1f, "XBackForce2").At(0.9f, a => Hero(a).boxColl.enabled = true);
+        c.State("appel", 0.6f).With<EvadeFinish>().Message(0.1f, "XBackForce2").BodyBack();
         c.State("perfectDodge", 0.5f).With<DodgeFinish>();
         c.State("hurt", 0.4f).With<DamageFinish>();
         c.State("heavyHurt", 0.8f).With<DamageFinish>();
         c.State("knockOut", 1.2f).With<DamageFinish>();
         c.State("ding", 0.8f).With<SpellFinish>().Show("DingBox", 0.3f, 0.6f);
-        c.State("solidStone", 1.2f).With<SpellFinish>().Message(0.05f, "StartChange").Show("StoneBox", 0.05f, 0.95f);
+        c.State("solidStone", 1.2f).With<SpellFinish>().At(0, a => Hero(a).boxColl.enabled = false).Message(0.05f, "StartChange").Show("StoneBox", 0.05f, 0.95f);
         foreach (var d in new[] { "drink", "walk-front-drink", "walk-back-drink", "walk_front_drink_empty", "walk_back_drink_empty" })
             c.State(d, 2.5f).With<DrinkFinished>();
         c.State("flower", 0.5f, loop: true).With<FlourishFrontFinished>();
@@ -81,7 +87,7 @@ public static class Animators
                                          ("standGuard1", "standGuard1"), ("standGuard2", "standGuard2"), ("jabGuard2", "jabGuard2") })
             c.State(g, 0.9f).With<EnemyParryFinish>().Show(box, 0.3f, 0.6f).Show("ParryBox", 0.1f, 0.6f)
                 .Message(0.1f, tiger ? "XTPFrontDistanceForce3" : "XFrontDistanceForce3");
-        c.State("solidStone", 1.5f).With<EnemySpellFinish>().Message(0.05f, "StartChange").Show("StoneBox", 0.05f, 0.95f);
+        c.State("solidStone", 1.5f).With<EnemySpellFinish>().Message(0.05f, "StartChange").Show("StoneBox", 0.05f, 0.95f).Message(0.95f, "EndChange");
         foreach (var e in new[] { "appel", "evadeFront", "evadeBack" })
             c.State(e, 0.6f).With<EnemyEvadeFinish>().At(0.9f, a => a.GetComponent<Enemy>().isEvade = false)
                 .Message(0.05f, tiger ? "PlayEvadeAudio1" : "PlayDodgeAudio");

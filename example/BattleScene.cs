@@ -15,10 +15,13 @@ using static Make;
 public static class BattleScene
 {
     public enum Variant { DaSheng, TigerPioneer, Train }
-    public const int GroundLayer = 6;
+    public const int GroundLayer = 6, FeetLayer = 7;
 
     public static void Register()
     {
+        // The project's layer collision matrix: the feet meet the ground alone.
+        Physics2D.IgnoreLayerCollision(FeetLayer, 0);
+        Physics2D.IgnoreLayerCollision(FeetLayer, FeetLayer);
         World.RegisterScene("DaSheng", () => Build(Variant.DaSheng));
         World.RegisterScene("TigerPioneer", () => Build(Variant.TigerPioneer));
         World.RegisterScene("Train", () => Build(Variant.Train));
@@ -33,8 +36,9 @@ public static class BattleScene
         go.Add<BoxCollider2D>(b => { b.size = size; b.isTrigger = trigger; b.enabled = enabled; });
     }
 
-    /// <summary>A body: rigidbody with gravity, its box with the feet at the position, the animator,
-    /// ground checks, health data, pushes, fades and the stone tint, a sprite and a weapon sprite.</summary>
+    /// <summary>A body: rigidbody with gravity, its box with the feet at the position, the feet's own
+    /// box that stays on and holds it on the ground, the animator, ground checks, health data, pushes,
+    /// fades and the stone tint, a sprite and a weapon sprite.</summary>
     static GameObject Body(string name, string tag, float x, Vector2 size, RuntimeAnimatorController controller, bool tiger = false)
     {
         var go = Obj(name);
@@ -42,6 +46,9 @@ public static class BattleScene
         go.transform.position = new Vector3(x, 0);
         go.Add<Rigidbody2D>(r => r.gravityScale = 30);
         go.Add<BoxCollider2D>(b => { b.size = size; b.offset = new Vector2(0, size.y / 2); });
+        var feet = Obj("Feet", go.transform);
+        feet.layer = FeetLayer;
+        feet.Add<BoxCollider2D>(b => { b.size = new Vector2(size.x, 2); b.offset = new Vector2(0, 1); });
         go.Add<Animator>().runtimeAnimatorController = controller;
         go.Add<PhysicsCheck>(p =>
         {
@@ -121,7 +128,22 @@ public static class BattleScene
         Solid("RightWall", new Vector3(310, 120), new Vector2(20, 240));
         Solid("Outside", new Vector3(0, -300), new Vector2(4000, 100), tag: "Outside", trigger: true);
         Solid("CameraBounce", new Vector3(0, 120), new Vector2(600, 300), enabled: false, tag: "Bounce");
-        var audioManager = Object.FindObjectOfType<AudioManager>();
+        var music = Obj("AudioManager");
+        var audioManager = music.Add<AudioManager>(m =>
+        {
+            m.PlayerFXEvent = Assets.playerFXEvent;
+            m.EnemyFXEvent = Assets.enemyFXEvent;
+            m.UIFXEvent = Assets.uiFXEvent;
+            m.BGMEvent = Assets.bgmEvent;
+            m.volumeEvent = Assets.volumeEvent;
+            m.pauseEvent = Assets.pauseEvent;
+            m.syncVolumeEvent = Assets.syncVolumeEvent;
+            m.BGMSource = Source("BGMSource", music.transform, Assets.Clip("bgm", 90));
+            m.PlayerFXSource = Source("PlayerFXSource", music.transform);
+            m.EnemyFXSource = Source("EnemyFXSource", music.transform);
+            m.UIFXSource = Source("UIFXSource", music.transform);
+            m.mixer = Assets.mixer;
+        });
         var record = Assets.combatRecord;
 
         // ---------------- the player ----------------

@@ -30,23 +30,6 @@ public static class Scenes
             l.loadEvent = Assets.sceneLoadEvent;
         });
 
-        var audio = Obj("AudioManager");
-        audio.Add<AudioManager>(m =>
-        {
-            m.PlayerFXEvent = Assets.playerFXEvent;
-            m.EnemyFXEvent = Assets.enemyFXEvent;
-            m.UIFXEvent = Assets.uiFXEvent;
-            m.BGMEvent = Assets.bgmEvent;
-            m.volumeEvent = Assets.volumeEvent;
-            m.pauseEvent = Assets.pauseEvent;
-            m.syncVolumeEvent = Assets.syncVolumeEvent;
-            m.BGMSource = Source("BGMSource", audio.transform, Assets.Clip("bgm", 90));
-            m.PlayerFXSource = Source("PlayerFXSource", audio.transform);
-            m.EnemyFXSource = Source("EnemyFXSource", audio.transform);
-            m.UIFXSource = Source("UIFXSource", audio.transform);
-            m.mixer = Assets.mixer;
-        });
-
         var fade = Canvas("FadeCanvas");
         fade.Add<FadeCanvas>(f => { f.fadeImage = Image("FadeImage", fade.transform, color: Color.clear); f.fadeEvent = Assets.fadeEvent; });
         Obj("CountManager").Add<CountManager>();

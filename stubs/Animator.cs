@@ -2,6 +2,7 @@
 // length, looping or not, StateMachineBehaviours, and timed actions (what a clip's events and
 // curves do). A set trigger enters the state of the same name; a non-looping state that ends goes
 // back to the default one; Play/CrossFade of a name with no state enters a blank one-second state.
+// A state left by a trigger or transition gets one last OnStateUpdate before its OnStateExit.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -140,6 +141,13 @@ namespace UnityEngine
 
         [NonSerialized] float lastTime;
 
+        /// <summary>OnStateUpdate of the state's behaviours; a state left by a trigger or transition gets
+        /// one last call before its OnStateExit, as during Unity's transition (its trigger is taken after).</summary>
+        void UpdateState(AnimatorState state)
+        {
+            foreach (var b in Behaviours(state).ToList()) World.Guard(() => b.OnStateUpdate(this, GetCurrentAnimatorStateInfo(0), 0));
+        }
+
         internal void Tick(float dt)
         {
             if (controller == null || current == null) return;
@@ -148,11 +156,11 @@ namespace UnityEngine
             else
             {
                 var trig = triggers.FirstOrDefault(t => controller.states.ContainsKey(t));
-                if (trig != null) { triggers.Remove(trig); EnterState(trig, 0); }
+                if (trig != null) { UpdateState(current); triggers.Remove(trig); EnterState(trig, 0); }
                 else
                 {
                     var tr = controller.transitions.FirstOrDefault(t => (t.from == current.name || t.from == "*") && t.to != current.name && t.when(this));
-                    if (tr.to != null) EnterState(tr.to, 0);
+                    if (tr.to != null) { UpdateState(current); EnterState(tr.to, 0); }
                 }
             }
             var state = current;
@@ -167,8 +175,7 @@ namespace UnityEngine
             }
             lastTime = normalizedTime;
             if (current != state) return;
-            if (!enteredThisTick)
-                foreach (var b in Behaviours(state).ToList()) World.Guard(() => b.OnStateUpdate(this, GetCurrentAnimatorStateInfo(0), 0));
+            if (!enteredThisTick) UpdateState(state);
             if (current == state && !state.loop && normalizedTime >= 1 && pendingPlay == null) EnterState(controller.defaultState, 0);
         }
     }

@@ -1,6 +1,7 @@
 // Stand-in for Unity's 2D physics, plain: Rigidbody2D bodies move in fixed steps with gravity, solid
-// BoxCollider2Ds without a body stop them, overlapping boxes send trigger messages, and
-// OverlapCircle/Raycast answer queries against the boxes.
+// BoxCollider2Ds (without a body, or another body's) stop them, overlapping boxes send trigger
+// messages, layers set to ignore each other neither stop nor trigger, and OverlapCircle/Raycast
+// answer queries against the boxes.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -60,8 +61,15 @@ namespace UnityEngine
         public const float Friction = 0.4f;
         public const int DefaultRaycastLayers = ~(1 << 2);
         static HashSet<(Collider2D, Collider2D)> contacts = new HashSet<(Collider2D, Collider2D)>();
+        static readonly HashSet<(int, int)> ignoredLayers = new HashSet<(int, int)>();
 
-        internal static void Reset() { contacts.Clear(); gravity = new Vector2(0, -9.81f); }
+        internal static void Reset() { contacts.Clear(); ignoredLayers.Clear(); gravity = new Vector2(0, -9.81f); }
+
+        /// <summary>The project's layer collision matrix: the two layers neither stop nor trigger each other.</summary>
+        public static void IgnoreLayerCollision(int layer1, int layer2) => ignoredLayers.Add(Layers(layer1, layer2));
+
+        static (int, int) Layers(int a, int b) => (Math.Min(a, b), Math.Max(a, b));
+        static bool Meet(Collider2D a, Collider2D b) => !ignoredLayers.Contains(Layers(a.gameObject.layer, b.gameObject.layer));
 
         /// <summary>Enabled colliders on active objects; a body that is not simulated takes its colliders out.</summary>
         static List<Collider2D> Colliders() =>
@@ -75,15 +83,15 @@ namespace UnityEngine
         {
             var colliders = Colliders();
             var bodyOf = colliders.ToDictionary(c => c, c => c.attachedRigidbody);
-            var solids = colliders.Where(c => !c.isTrigger && bodyOf[c] == null).ToList();
+            var solids = colliders.Where(c => !c.isTrigger).ToList();
             foreach (var rb in World.Objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<Rigidbody2D>().ToList())
             {
                 if (!rb.simulated) continue;
                 if (!rb.isKinematic) rb.velocity.y += gravity.y * rb.gravityScale * dt;
                 rb.transform.position = rb.transform.position + (Vector3)(rb.velocity * dt);
                 if (rb.isKinematic) continue;
-                foreach (var own in rb.GetComponents<Collider2D>().Where(c => c.enabled && !c.isTrigger))
-                    foreach (var solid in solids) Resolve(rb, own, solid);
+                foreach (var own in solids.Where(c => bodyOf[c] == rb))
+                    foreach (var solid in solids) if (bodyOf[solid] != rb && Meet(own, solid)) Resolve(rb, own, solid);
             }
 
             var now = new HashSet<(Collider2D, Collider2D)>();
@@ -93,7 +101,7 @@ namespace UnityEngine
                     Collider2D a = colliders[i], b = colliders[j];
                     if (!a.isTrigger && !b.isTrigger) continue;
                     Rigidbody2D ra = bodyOf[a], rb = bodyOf[b];
-                    if ((ra == null && rb == null) || ra == rb) continue;
+                    if ((ra == null && rb == null) || ra == rb || !Meet(a, b)) continue;
                     if (Overlap(a.Box, b.Box)) now.Add((a, b));
                 }
             foreach (var p in now) Notify(p, contacts.Contains(p) ? "OnTriggerStay2D" : "OnTriggerEnter2D");

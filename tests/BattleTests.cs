@@ -67,6 +67,13 @@ public class BattleTests : BattleTest
         Run("wait 1");
         Assert.True(Hero.physicsCheck.isGround);
         Assert.Equal(0, Hero.transform.position.y, 1);
+
+        // A kick that misses ends the attack as a hit one does.
+        HoldBoss(-60, 60);
+        Run("tap space", "wait 0.15", "tap j", "wait 1");
+        Assert.False(Hero.isAttack);
+        Run("press d", "wait 0.3", "release d");
+        Assert.True(Hero.transform.position.x > -55);
     }
 
     [Fact]
@@ -121,6 +128,15 @@ public class BattleTests : BattleTest
         Assert.Equal(HeroData.guard, HeroData.currentGuard);
         Run("wait 1");
         Assert.False(Hero.isHeavyHurt);
+
+        // A hit during a light attack ends the attack, and the player moves again.
+        HoldBoss(-60, -18);
+        Boss.anim.Play("slash");
+        Run("wait 0.2", "tap j", "wait 0.3");
+        Assert.Equal("hurt", HeroState);
+        Run("press a", "wait 1", "release a");
+        Assert.False(Hero.isAttack);
+        Assert.True(Hero.transform.position.x < -80);
     }
 
     [Fact]

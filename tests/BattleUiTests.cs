@@ -28,6 +28,11 @@ public class BattleUiTests : BattleTest
         Run("tap start");
         Assert.False(Obj("PausePanel").activeSelf);
         Assert.Equal(1, Time.timeScale);
+
+        // The battle's music belongs to the battle: it ends with it.
+        Run("tap escape", "click PauseBackToMenuButton", "wait 3");
+        Assert.Equal(new[] { "Persistent", "Menu" }, StandIn.World.LoadedScenes);
+        Assert.Null(Obj("BGMSource"));
     }
 
     [Fact]

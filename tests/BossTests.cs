@@ -300,7 +300,11 @@ public class BossTests : BattleTest
         Run("wait 1.5", "tap m");
         Assert.Equal("solidStone", BossState);
         Assert.True(Boss.isSpell);
-        Run("wait 2", "click JabTrainButton", "wait 0.05");
+        Run("wait 0.5");
+        Assert.True(Boss.GetComponent<SolidStone>().changeColor);
+        Run("wait 1.5");
+        Assert.False(Boss.GetComponent<SolidStone>().changeColor);
+        Run("click JabTrainButton", "wait 0.05");
         Assert.Equal("jab", BossState);
         Assert.True(Boss.isAttack);
     }

@@ -83,6 +83,16 @@ public class SkillTests : BattleTest
         Run("wait 0.5", "tap 4");
         Assert.Equal("standGuard2", HeroState);
         Assert.Equal(new[] { "jab", "ding", "ding", "stand" }, Row());
+
+        Run("wait 1");
+        HoldBoss(-60, 20);
+        Boss.anim.Play("slash");
+        Run("wait 0.2", "tap j", "wait 1", "tap 1");
+        Assert.Equal("jabGuard2", HeroState);
+        Assert.False(Hero.boxColl.enabled);
+        Run("wait 1");
+        Assert.True(Hero.boxColl.enabled);
+        Assert.Equal(0, Hero.transform.position.y, 1);
     }
 
     [Fact]
@@ -109,6 +119,17 @@ public class SkillTests : BattleTest
         Run("wait 0.7");
         Assert.True(Hero.boxColl.enabled);
         Assert.False(Hero.isEvade);
+
+        // The bodies' boxes stop each other; without its box the appel slips into the boss, on the floor.
+        HoldBoss(-60, -45);
+        Run("press d", "wait 0.3", "release d");
+        Assert.Equal(-59, Hero.transform.position.x, 1);
+        Run("press leftShift", "press a", "wait 0.02", "tap l", "release a", "release leftShift", "wait 0.4");
+        Assert.True(Hero.transform.position.x > -56);
+        Run("wait 0.5");
+        Assert.True(Hero.boxColl.enabled);
+        Assert.True(Hero.physicsCheck.isGround);
+        Assert.Equal(0, Hero.transform.position.y, 1);
     }
 
     [Fact]
@@ -165,22 +186,36 @@ public class SkillTests : BattleTest
     }
 
     [Fact]
-    public void SolidStoneTintsThePlayerAndAHeavySwingKnocksItOut()
+    public void SolidStoneTintsThePlayerTakesLightHitsOnTheStoneAndAHeavySwingKnocksItOut()
     {
         EnterFight();
         HoldBoss(-60, -30);
-        Run("tap e", "wait 0.2");
+        Run("tap e");
+        Boss.anim.Play("slash");
+        Run("wait 0.5");
         Assert.Equal("solidStone", HeroState);
+        Assert.Equal(HeroData.maxHealth, HeroData.currentHealth);
         Assert.Equal(0, Hero.transform.Find("Sprite").GetComponent<SpriteRenderer>().blockColor.r);
         Assert.Equal(1, CountManager.Instance.fashu2_Count);
         Boss.anim.Play("heavyAttack2");
-        Run("wait 0.5");
+        for (int i = 0; i < 60 && HeroState == "solidStone"; i++) Run("wait 0.0166");
         Assert.Equal("knockOut", HeroState);
         Assert.Equal("wk_fashu_tttb_success", Get<AudioSource>("PlayerFXSource").clip.name);
         Run("wait 1.5");
         Assert.Equal(1, Hero.transform.Find("Sprite").GetComponent<SpriteRenderer>().blockColor.r);
+        Assert.True(Hero.boxColl.enabled);
         Run("tap e");
         Assert.Equal(1, CountManager.Instance.fashu2_Count);
+
+        // The stone ball switches the box off in code; the spell's end gives it back, standing.
+        HoldBoss(-60, 60);
+        Run("wait 3");
+        Run("tap " + (System.Array.IndexOf(Row(), "solidStone") + 1));
+        Assert.Equal("solidStone", HeroState);
+        Assert.False(Hero.boxColl.enabled);
+        Run("wait 1.5");
+        Assert.True(Hero.boxColl.enabled);
+        Assert.Equal(0, Hero.transform.position.y, 1);
     }
 
     [Fact]

@@ -87,7 +87,7 @@ public static class Animators
                                          ("standGuard1", "standGuard1"), ("standGuard2", "standGuard2"), ("jabGuard2", "jabGuard2") })
             c.State(g, 0.9f).With<EnemyParryFinish>().Show(box, 0.3f, 0.6f).Show("ParryBox", 0.1f, 0.6f)
                 .Message(0.1f, tiger ? "XTPFrontDistanceForce3" : "XFrontDistanceForce3");
-        c.State("solidStone", 1.5f).With<EnemySpellFinish>().Message(0.05f, "StartChange").Show("StoneBox", 0.05f, 0.95f).Message(0.95f, "EndChange");
+        c.State("solidStone", 1.5f).With<EnemySpellFinish>().At(0, a => a.GetComponent<Enemy>().boxColl.enabled = false).Message(0.05f, "StartChange").Show("StoneBox", 0.05f, 0.95f).Message(0.95f, "EndChange");
         foreach (var e in new[] { "appel", "evadeFront", "evadeBack" })
             c.State(e, 0.6f).With<EnemyEvadeFinish>().At(0.9f, a => a.GetComponent<Enemy>().isEvade = false)
                 .Message(0.05f, tiger ? "PlayEvadeAudio1" : "PlayDodgeAudio");

@@ -226,6 +226,7 @@ public static class BattleScene
         {
             var buttons = Obj("TrainingButtons", canvas, active: false, ui: true);
             var training = boss.Add<TrainingMode>(t => t.TrainingBtn = buttons);
+            boss.transform.localScale = new Vector3(-1, 1, 1); // the still boss faces the player
             Button("SlashTrainButton", buttons.transform, "劈", training.SlashTrain);
             Button("StandTrainButton", buttons.transform, "立", training.StandTrain);
             Button("JabTrainButton", buttons.transform, "戳", training.JabTrain);
@@ -439,7 +440,7 @@ public static class BattleScene
         bossData.OnDie.AddListener(vignette.BattleWinEffect);
         bossData.OnDie.AddListener(uiAudio.PlayBattlewinAudio);
         bossData.OnDie.AddListener(gameOver.SetUpGameWinPanel);
-        bossData.OnDie.AddListener(() => time.StopTimer(true));
+        bossData.OnDie.AddListener(() => time.StopTimer(variant != Variant.Train)); // no boss was chosen for practice
         bossData.OnDie.AddListener(audioManager.EnemyStopBGM);
     }
 }

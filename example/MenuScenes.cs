@@ -61,13 +61,13 @@ public static class Scenes
 
         var skillContent = Obj("SkillContent", panel, ui: true);
         var chosen = Assets.chosenBallPrefab;
-        Button("ThreeRandomBallButton", skillContent.transform, "三棍合一", chosen.SetThreeRandomBall);
-        Button("SlashOnlyButton", skillContent.transform, "全劈棍", chosen.SetSlashOnlyBall);
-        Button("StandOnlyButton", skillContent.transform, "全立棍", chosen.SetStandOnlyBall);
-        Button("JabOnlyButton", skillContent.transform, "全戳棍", chosen.SetJabOnlyBall);
         var label = Text("ChosenSkillLabel", skillContent.transform).gameObject;
-        label.Add<BeChosenDisplay>().chosenBallPrefab = chosen;
+        var display = label.Add<BeChosenDisplay>(d => d.chosenBallPrefab = chosen);
         label.Add<ChosenSkillPrefabs>().chosenBallPrefab = chosen;
+        Button("ThreeRandomBallButton", skillContent.transform, "三棍合一", chosen.SetThreeRandomBall, () => display.SetText("三棍合一"));
+        Button("SlashOnlyButton", skillContent.transform, "全劈棍", chosen.SetSlashOnlyBall, () => display.SetText("全劈棍"));
+        Button("StandOnlyButton", skillContent.transform, "全立棍", chosen.SetStandOnlyBall, () => display.SetText("全立棍"));
+        Button("JabOnlyButton", skillContent.transform, "全戳棍", chosen.SetJabOnlyBall, () => display.SetText("全戳棍"));
 
         var soundTab = Tab("SoundTab", panel, "声音", soundContent);
         Tab("SkillTab", panel, "技能", skillContent);

@@ -33,6 +33,8 @@ public class MasterUIManager : MonoBehaviour
         eventSystem = EventSystem.current;
         // 初始化音量设置
         InitializeVolumeSettings();
+        // 滑动条每次变化都保存音量
+        volumeSlider.onValueChanged.AddListener(value => { PlayerPrefs.SetFloat(VOLUME_PREF_KEY, value); PlayerPrefs.Save(); });
     }
 
     /// <summary>

@@ -38,6 +38,7 @@ public class Spawner : MonoBehaviour
     {
         // The ball set must be chosen before the first batch; an unmatched prefab value leaves the
         // array null.
+        chosenBallPrefab.GetBallPrefab();
         GetNewPrefabSpawner(chosenBallPrefab.currentPrefab);
         CalculateRealSpacing();
         StartCoroutine(SpawnBatchCoroutine());

@@ -39,6 +39,7 @@ public class SpawnerMobile : MonoBehaviour
 
     void Start()
     {
+        chosenBallPrefab.GetBallPrefab();
         GetNewPrefabSpawner(chosenBallPrefab.currentPrefab);
         CalculateRealSpacing();
         StartCoroutine(SpawnBatchCoroutine());

@@ -67,6 +67,7 @@ public class UIManager : MonoBehaviour
     private void Start()
     {
         InitializeVolumeSettings();//首次加载时同步系统音量与UI滑动条
+        volumeSlider.onValueChanged.AddListener(value => { PlayerPrefs.SetFloat(VOLUME_PREF_KEY, value); PlayerPrefs.Save(); });//滑动条每次变化都保存音量
     }
     //不要在BGM的脚本里加载音量，因为这会导致滑动条滑动时滑杆出现故障
     private void InitializeVolumeSettings()

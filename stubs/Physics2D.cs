@@ -90,8 +90,13 @@ namespace UnityEngine
                 if (!rb.isKinematic) rb.velocity.y += gravity.y * rb.gravityScale * dt;
                 rb.transform.position = rb.transform.position + (Vector3)(rb.velocity * dt);
                 if (rb.isKinematic) continue;
+                bool grounded = false;
                 foreach (var own in solids.Where(c => bodyOf[c] == rb))
-                    foreach (var solid in solids) if (bodyOf[solid] != rb && Meet(own, solid)) Resolve(rb, own, solid);
+                    foreach (var solid in solids) if (bodyOf[solid] != rb && Meet(own, solid)) grounded |= Resolve(rb, own, solid);
+                if (!grounded) continue;
+                // Friction once per step, however many of the body's colliders rest on solids.
+                float slow = Friction * Math.Abs(gravity.y * rb.gravityScale) * dt;
+                rb.velocity.x = Math.Abs(rb.velocity.x) <= slow ? 0 : rb.velocity.x - Math.Sign(rb.velocity.x) * slow;
             }
 
             var now = new HashSet<(Collider2D, Collider2D)>();
@@ -109,10 +114,11 @@ namespace UnityEngine
             contacts = now;
         }
 
-        static void Resolve(Rigidbody2D rb, Collider2D own, Collider2D solid)
+        /// <summary>Pushes the body out of the solid; true when it rests on top of it.</summary>
+        static bool Resolve(Rigidbody2D rb, Collider2D own, Collider2D solid)
         {
             var a = own.Box; var b = solid.Box;
-            if (!Overlap(a, b)) return;
+            if (!Overlap(a, b)) return false;
             float px = a.h.x + b.h.x - Math.Abs(a.c.x - b.c.x), py = a.h.y + b.h.y - Math.Abs(a.c.y - b.c.y);
             var p = rb.transform.position;
             if (py <= px)
@@ -120,18 +126,12 @@ namespace UnityEngine
                 float sign = a.c.y >= b.c.y ? 1 : -1;
                 rb.transform.position = new Vector3(p.x, p.y + sign * py, p.z);
                 if (rb.velocity.y * sign < 0) rb.velocity.y = 0;
-                if (sign > 0)
-                {
-                    float slow = Friction * Math.Abs(gravity.y * rb.gravityScale) * Time.fixedDeltaTime;
-                    rb.velocity.x = Math.Abs(rb.velocity.x) <= slow ? 0 : rb.velocity.x - Math.Sign(rb.velocity.x) * slow;
-                }
+                return sign > 0;
             }
-            else
-            {
-                float sign = a.c.x >= b.c.x ? 1 : -1;
-                rb.transform.position = new Vector3(p.x + sign * px, p.y, p.z);
-                if (rb.velocity.x * sign < 0) rb.velocity.x = 0;
-            }
+            float side = a.c.x >= b.c.x ? 1 : -1;
+            rb.transform.position = new Vector3(p.x + side * px, p.y, p.z);
+            if (rb.velocity.x * side < 0) rb.velocity.x = 0;
+            return false;
         }
 
         /// <summary>Both sides hear it, on the collider's object and on its body's object.</summary>

@@ -17,6 +17,8 @@ public class BattleUiTests : BattleTest
         Assert.Equal(0.5f, Get<Slider>("BattleVolumeSlider").value, 3);
         Assert.Equal(0.5f, PlayerPrefs.GetFloat("MasterVolume"), 3);
         Assert.Equal("pause", Get<AudioSource>("UIFXSource").clip.name);
+        Run("touch down 0 860 540", "wait 0.05", "touch up 0 860 540");
+        Assert.Equal(0.25f, PlayerPrefs.GetFloat("MasterVolume"), 3);
 
         Run("click ViewGuideButton");
         Assert.True(Obj("GuidePanel").activeSelf);

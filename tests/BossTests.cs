@@ -180,11 +180,14 @@ public class BossTests : BattleTest
         BossData.currentGuard = 100;
         Boss.isSpell = true;
         Boss.anim.Play("solidStone");
-        Run("wait 0.2", "tap 4", "wait 0.3");
+        Run("wait 0.1", "tap j", "wait 0.5");
+        Assert.Equal(BossData.maxHealth, BossData.currentHealth); // a light hit lands on the stone alone
+        Assert.Equal("fashu_tttb_success", Get<AudioSource>("EnemyFXSource").clip.name);
+        Run("tap 4", "wait 0.3");
         Assert.DoesNotContain("Warning: 未找到 Data 组件", Log);
         Assert.Contains("打破敌人的铜头铁臂", Log);
         Assert.Equal("hurt", BossState);
-        Assert.Equal("fashu_tttb_success", Get<AudioSource>("EnemyFXSource").clip.name);
+        Assert.False(Boss.GetComponent<SolidStone>().changeColor);
     }
 
     [Fact]
@@ -304,8 +307,16 @@ public class BossTests : BattleTest
         Assert.True(Boss.GetComponent<SolidStone>().changeColor);
         Run("wait 1.5");
         Assert.False(Boss.GetComponent<SolidStone>().changeColor);
-        Run("click JabTrainButton", "wait 0.05");
+        Run("press d", "wait 1.6", "release d", "click JabTrainButton", "wait 0.05");
         Assert.Equal("jab", BossState);
         Assert.True(Boss.isAttack);
+        Run("wait 1");
+        Assert.True(Get<Data>("Player").currentHealth < 500); // it faces the player
+
+        // A practice kill is no record: no boss was chosen.
+        Get<Data>("DaSheng").currentHealth = 5;
+        Get<Data>("DaSheng").TakeDamage(Obj("LightAttack").GetComponent<Attack>());
+        Assert.True(Boss.isDead);
+        Assert.DoesNotContain(Log, l => l.Contains("纪录"));
     }
 }

@@ -63,14 +63,12 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void VolumeSliderDrivesTheMixerAndIsSavedWhenSettingsOpen()
+    public void VolumeSliderDrivesTheMixerAndIsSavedAtOnce()
     {
         Run("wait 0.2", "click SettingButton", "wait 2", "click SoundTab", "touch down 0 50 0", "wait 0.05", "touch up 0 50 0");
         Assert.Equal(0.625f, Get<Slider>("VolumeSlider").value, 3);
         Assets.mixer.GetFloat("MasterVolume", out var db);
         Assert.Equal(-17.5f, db, 3);
-
-        Run("click SettingButton");
         Assert.Equal(0.625f, PlayerPrefs.GetFloat("MasterVolume"), 3);
 
         Restart();
@@ -85,8 +83,13 @@ public class MenuTests : GameTest
     {
         Run("wait 0.2", "click SettingButton", "wait 2", "click SkillTab", "click StandOnlyButton");
         Assert.Equal("全立棍", PlayerPrefs.GetString("current_chosen_skill_prefab"));
-        Run("click SoundTab", "click SkillTab");
         Assert.Equal("全立棍", Get<TMPro.TMP_Text>("ChosenSkillLabel").text);
+
+        Restart();
+        Run("wait 0.2", "click NewGameButton", "wait 1.5", "click DaShengButton", "pointer enter XingzheButton",
+            "pointer down XingzheButton", "wait 1.2", "pointer up XingzheButton", "wait 8");
+        var staffs = Obj("SpawnerMobile").transform.Cast<Transform>().Where(t => t.name.StartsWith("Ball_")).Select(t => t.tag);
+        Assert.Equal(new[] { "stand" }, staffs.Except(new[] { "ding", "solidStone" }));
 
         Restart();
         Assert.Equal(Prefab.prefab1, Assets.chosenBallPrefab.currentPrefab);

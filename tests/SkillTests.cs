@@ -103,8 +103,8 @@ public class SkillTests : BattleTest
         Run("tap k");
         Assert.Equal("evadeBack", HeroState);
         Assert.True(HeroData.invulnerable);
-        Run("wait 0.2");
-        Assert.True(Hero.transform.position.x < -62);
+        Run("wait 0.4");
+        Assert.True(Hero.transform.position.x < -67); // the ground slows it once per step
         Run("wait 1", "press d", "wait 0.1", "tap k");
         Assert.Equal("evadeFront", HeroState);
         Run("release d", "wait 1", "press leftShift", "press a", "wait 0.1", "tap k");

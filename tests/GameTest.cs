@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using StandIn;
 using UnityEngine;
 using Xunit;
@@ -29,4 +30,8 @@ public abstract class GameTest
 
     protected GameObject Obj(string name) => Host.Find(name);
     protected T Get<T>(string name) => Host.Find(name).GetComponent<T>();
+
+    /// <summary>The tags of the mobile spawner's balls, in their order.</summary>
+    protected string[] Row() => Obj("SpawnerMobile").transform.Cast<Transform>().Where(t => t.name.StartsWith("Ball_"))
+        .Select(t => t.gameObject.tag).ToArray();
 }

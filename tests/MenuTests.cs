@@ -88,8 +88,7 @@ public class MenuTests : GameTest
         Restart();
         Run("wait 0.2", "click NewGameButton", "wait 1.5", "click DaShengButton", "pointer enter XingzheButton",
             "pointer down XingzheButton", "wait 1.2", "pointer up XingzheButton", "wait 8");
-        var staffs = Obj("SpawnerMobile").transform.Cast<Transform>().Where(t => t.name.StartsWith("Ball_")).Select(t => t.tag);
-        Assert.Equal(new[] { "stand" }, staffs.Except(new[] { "ding", "solidStone" }));
+        Assert.Equal(new[] { "stand" }, Row().Except(new[] { "ding", "solidStone" }));
 
         Restart();
         Assert.Equal(Prefab.prefab1, Assets.chosenBallPrefab.currentPrefab);

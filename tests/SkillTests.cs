@@ -6,9 +6,6 @@ using Xunit;
 
 public class SkillTests : BattleTest
 {
-    string[] Row() => Obj("SpawnerMobile").transform.Cast<Transform>().Where(t => t.name.StartsWith("Ball_"))
-        .Select(t => t.gameObject.tag).ToArray();
-
     [Fact]
     public void ANumberKeyClearsTheBallWithItsNeighboursIntoAMultipliedMove()
     {

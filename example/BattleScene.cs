@@ -326,7 +326,7 @@ public static class BattleScene
                 Field(p, n, Image("Count_" + n, p.transform, enabled: false));
             Field(p, "fadeDuration", 1f);
             p.pausePanel = pausePanel;
-            p.UIAudioEvent = Assets.uiFXEvent; p.BGMAudioEvent = Assets.bgmEvent;
+            p.UIAudioEvent = Assets.uiFXEvent; p.BGMAudioEvent = Assets.bgmEvent; p.BGM = Assets.Clip("BGM", 90);
             p.BeginToFight.AddListener(character.GameBegin);
             p.BeginToFight.AddListener(time.StartTimer);
         }).Clips();

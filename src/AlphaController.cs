@@ -93,9 +93,9 @@ public class AlphaController : MonoBehaviour
         {
             // Unscaled time keeps the restore going during slow motion or pause.
             time += Time.unscaledDeltaTime;
-            // Restores from a fixed 0.3 rather than from minAlpha; with RestoreFadeDuration 1 and
-            // 0.5 s elapsed the alpha is 0.65.
-            float alpha = Mathf.Lerp(0.3f, 1f, time / RestoreFadeDuration);
+            // Restores from minAlpha; with minAlpha 0.3, RestoreFadeDuration 1 and 0.5 s elapsed
+            // the alpha is 0.65.
+            float alpha = Mathf.Lerp(minAlpha, 1f, time / RestoreFadeDuration);
             for (int i = 0; i < characterRenderers.Length; i++)
             {
                 SetRendererAlpha(characterRenderers[i], alpha, i);

@@ -31,8 +31,8 @@ public class Attack : MonoBehaviour
 
     void OnDisable()
     {
-        // Re-enabled on disable so a hitbox turned off by a freeze works again next time.
-        attack.enabled = true;
+        // Not while frozen, or the freeze's own disable would be undone at once.
+        if (!myData.isFrozen) attack.enabled = true;
     }
 
     private void OnTriggerEnter2D(Collider2D other)

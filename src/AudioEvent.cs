@@ -8,7 +8,6 @@ public class AudioEvent : ScriptableObject
 
     public void RaisedEvent(AudioClip audioClip)
     {
-        // Throws if nothing has subscribed, since the invocation has no null check.
-        onEventRaised.Invoke(audioClip);
+        onEventRaised?.Invoke(audioClip);
     }
 }

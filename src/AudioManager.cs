@@ -128,6 +128,7 @@ public class AudioManager : MonoBehaviour
     // 播放BGM（平滑过渡）
     private void OnPlayBGMEvent(AudioClip clip)
     {
+        BGMSource.clip = clip;
         BGMSource.Play();
         StartCoroutine(FadeInMusic(0.3f));
     }

@@ -38,9 +38,10 @@ public class BattleLoseEffect : MonoBehaviour
 
     private IEnumerator GameOverRoutine()
     {
+        fadePanel.color = Color.clear;
+        fadePanel.enabled = true;
         // 1.等待2秒
         yield return new WaitForSecondsRealtime(2f);
-        fadePanel.enabled = true;
 
         // 2. 淡入黑幕效果
         float timer = 0f;

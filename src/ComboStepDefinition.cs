@@ -58,10 +58,10 @@ public class ComboStepDefinition : ScriptableObject
  /// </summary>
  public bool IsFinished(Enemy enemy)
  {
-     // Finished when the animator has already left this step's state or has played it through
-     // once; normalizedTime reaches 1 at the end of the first loop.
+     // Not while its trigger still waits; then finished when the animator has left this step's
+     // state or has played it through once; normalizedTime reaches 1 at the end of the first loop.
      var info = enemy.anim.GetCurrentAnimatorStateInfo(0);
-     return !info.IsName(animStateName) || info.normalizedTime >= 1f;
+     return !enemy.anim.GetBool(animTriggerName) && (!info.IsName(animStateName) || info.normalizedTime >= 1f);
  }
 
  /// <summary>

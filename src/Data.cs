@@ -101,6 +101,7 @@ public class Data : MonoBehaviour
 
             frozeCounter -= Time.unscaledDeltaTime;
             isParry = false;
+            globelParryCounter = 0;
             // Invoked every frozen frame, so OnParry listeners receive false repeatedly for the
             // whole freeze.
             OnParry.Invoke(isParry);

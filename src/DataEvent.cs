@@ -8,7 +8,6 @@ public class DataEvent : ScriptableObject
 
     public void OnHealthChange(Data data)
     {
-        // Throws if nothing has subscribed, since the invocation has no null check.
-        onEventRaised.Invoke(data);
+        onEventRaised?.Invoke(data);
     }
 }

@@ -177,14 +177,12 @@ public class Enemy : MonoBehaviour
     public void OnTakeLightDamage(Transform attackTrans)
     {
         attacker = attackTrans;
-        // attacker was just set to attackTrans, so this difference is always zero and neither
-        // branch changes the facing.
-        if (attackTrans.position.x - attacker.position.x > 0)
+        if (attackTrans.position.x - transform.position.x > 0)
         {
             transform.localScale = new Vector3(1, 1, 1);
         }
 
-        if (attackTrans.position.x - attacker.position.x < 0)
+        if (attackTrans.position.x - transform.position.x < 0)
         {
             transform.localScale = new Vector3(-1, 1, 1);
         }
@@ -193,12 +191,12 @@ public class Enemy : MonoBehaviour
     public void OnTakeDamage(Transform attackTrans)
     {
         attacker = attackTrans;
-        if (attackTrans.position.x - attacker.position.x > 0)
+        if (attackTrans.position.x - transform.position.x > 0)
         {
             transform.localScale = new Vector3(1, 1, 1);
         }
 
-        if (attackTrans.position.x - attacker.position.x < 0)
+        if (attackTrans.position.x - transform.position.x < 0)
         {
             transform.localScale = new Vector3(-1, 1, 1);
         }

@@ -177,9 +177,9 @@ IEnumerator MoveToTarget(int type, float duration)
     {
 
         // Moving right while facing right stops 20 short of the target (target x 100 gives 80),
-        // and the mirror case is the same. Otherwise the x stored by the previous move is shifted
-        // 20 in the facing direction. Only x is set here. y and z keep whatever targetPosition
-        // last held, and the lerp moves toward them too.
+        // and the mirror case is the same. Otherwise the body moves 20 in the facing direction.
+        // y and z stay where the move starts.
+        targetPosition = startPosition;
         if (type == 1 && FMFaceDir == 1) targetPosition.x = targetPos.position.x - constantSpace;
         else if (type == -1 && FMFaceDir == -1) targetPosition.x = targetPos.position.x + constantSpace;
         else targetPosition.x = targetPosition.x + constantSpace * FMFaceDir;

@@ -55,8 +55,7 @@ public class GameOver : MonoBehaviour
         record.SetActive(true);
         battleData.DisplayTimeData();
 
-        // Scaled time applies here, so a zero timeScale would hold the record open indefinitely.
-        yield return new WaitForSeconds(3f);
+        yield return new WaitForSecondsRealtime(3f);
         record.SetActive(false);
         StartCoroutine(SetUpWinPanel());
     }

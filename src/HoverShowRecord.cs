@@ -58,7 +58,7 @@ public class HoverShowRecord : MonoBehaviour, IPointerExitHandler
 
     private void OnButtonClicked()
     {
-        if (hoverShowRecord != null && hoverShowRecord != this)
+        if (hoverShowRecord != this)
         {
             hoverShowRecord = this;
         }

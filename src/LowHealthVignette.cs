@@ -37,6 +37,7 @@ public class LowHealthVignette : MonoBehaviour
     {
         // Re-applies the cached values every frame, so this class has the final say over the
         // vignette values.
+        if (_vignette == null) return;
         _vignette.intensity.Override(intensity);
         _vignette.rounded.Override(rounded);
     }

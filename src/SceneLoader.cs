@@ -120,8 +120,7 @@ public class SceneLoader : MonoBehaviour
 
         isLoading = false;
 
-        // Menu scenes do not raise these events. Both VoidEvents need a subscriber or RaisedEvent
-        // throws.
+        // Menu scenes do not raise these events.
         if (currentLoadScene.sceneType != SceneType.Menu) // 如果加载的不是菜单场景
         {
             // 调用广播

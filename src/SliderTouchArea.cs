@@ -48,6 +48,7 @@ public class SliderTouchArea : MonoBehaviour
     void OnDisable()
     {
         EnhancedTouchSupport.Disable();
+        _activeFingerId = -1;
 
         Touch.onFingerDown -= OnFingerDown;
         Touch.onFingerMove -= OnFingerMove;
@@ -91,7 +92,7 @@ public class SliderTouchArea : MonoBehaviour
             out localPoint);
 
         // 计算归一化值（考虑方向）
-        float normalizedValue = localPoint.x / _sliderRect.rect.width;
+        float normalizedValue = (localPoint.x - _sliderRect.rect.x) / _sliderRect.rect.width;
         normalizedValue *= sensitivity;
 
         // 处理滑条方向
@@ -108,11 +109,9 @@ public class SliderTouchArea : MonoBehaviour
         // 限制变化频率
         if (!Mathf.Approximately(finalValue, _lastValue))
         {
-            Debug.Log(finalValue+0.5f);
-            //这个.5很抽象，强行硬化代码
-            _slider.value = finalValue+0.5f;
-            OnValueChanged?.Invoke(finalValue+0.5f);
-            // Stores the unshifted value, so change detection compares pre-offset values.
+            Debug.Log(finalValue);
+            _slider.value = finalValue;
+            OnValueChanged?.Invoke(finalValue);
             _lastValue = finalValue;
         }
     }

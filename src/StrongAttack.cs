@@ -19,8 +19,8 @@ public class StrongAttack : MonoBehaviour
 
     void OnEnable()
     {
-        // The shake is raised on every enable, before the frozen check runs.
-        cameraShakeEvent.HeavyAttackRaisedEvent();
+        // The shake is raised on every enable unless the owner is frozen.
+        if (!myData.isFrozen) cameraShakeEvent.HeavyAttackRaisedEvent();
 
         if (myData.isFrozen)
         {
@@ -33,6 +33,6 @@ public class StrongAttack : MonoBehaviour
 
     private void OnDisable()
     {
-        strongAttack.enabled = true;
+        if (!myData.isFrozen) strongAttack.enabled = true;
     }
 }

@@ -66,9 +66,7 @@ public class TouchAreaController : MonoBehaviour
             Debug.Log($"手指 {finger.index} 抬起，停止移动");
             canceltouchEvent.Invoke();
         }
-        // Any finger lifting, even one outside the area, stops per-frame events for all fingers,
-        // while the others stay recorded.
-        isPerform = false;
+        isPerform = _activeFingers.Count > 0;
     }
 
     /// <summary>

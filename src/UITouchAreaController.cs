@@ -71,8 +71,7 @@ public class UITouchAreaController : MonoBehaviour
             Debug.Log($"手指 {finger.index} 抬起，停止移动");
             canceltouchEvent.Invoke();
         }
-        // Any finger lifting clears isPerform, even if other tracked fingers are still down.
-        isPerform = false;
+        isPerform = _activeFingers.Count > 0;
     }
 
     /// <summary>

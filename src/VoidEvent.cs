@@ -4,17 +4,13 @@ using UnityEngine.Events;
 [CreateAssetMenu(menuName = "Event/VoidEvent")]
 public class VoidEvent : ScriptableObject
 {
-    /// <summary>
-    /// Invoke is called directly, so raising the event with no subscriber throws
-    /// NullReferenceException.
-    /// </summary>
     public UnityAction OnEventRaised;
 
     public UnityAction OnHeavyAttackEventRaised;
 
     public void RaisedEvent() // 当这个事件响应的时候，调用一个UnityAction委托运行其他的方法
     {
-        OnEventRaised.Invoke();
+        OnEventRaised?.Invoke();
     }
 
     /// <summary>
@@ -23,6 +19,6 @@ public class VoidEvent : ScriptableObject
     /// </summary>
     public void HeavyAttackRaisedEvent()
     {
-        OnHeavyAttackEventRaised.Invoke();
+        OnHeavyAttackEventRaised?.Invoke();
     }
 }

@@ -192,5 +192,7 @@ public class WeaponShadow : MonoBehaviour
         {
             Destroy(poolParent.gameObject);
         }
+        foreach (var ghost in ghostPool) Destroy(ghost.material);
+        foreach (var ghost in activeGhosts) Destroy(ghost.material);
     }
 }

@@ -88,7 +88,7 @@ namespace UnityEngine
         }
 
         public void SetBool(string name, bool v) => bools[name] = v;
-        public bool GetBool(string name) => bools.TryGetValue(name, out var v) && v;
+        public bool GetBool(string name) => bools.TryGetValue(name, out var v) ? v : triggers.Contains(name);
         public void SetFloat(string name, float v) => floats[name] = v;
         public float GetFloat(string name) => floats.TryGetValue(name, out var v) ? v : 0;
         public void SetTrigger(string name) { if (!triggers.Contains(name)) triggers.Add(name); }

@@ -55,6 +55,7 @@ public class BattleUiTests : BattleTest
         HoldBoss(-60, 60);
         var bgm = Get<AudioSource>("BGMSource");
         Assert.True(bgm.isPlaying);
+        Assert.Same(Get<PrepareToFight>("PrepareToFight").BGM, bgm.clip);
         Run("wait 1.2");
         Assert.Equal(0.5f, bgm.volume);
         Run($"wait {bgm.clip.length - bgm.time - 0.5f}");
@@ -101,7 +102,7 @@ public class BattleUiTests : BattleTest
         Assert.True(Obj("JoyStick").activeSelf);
         Assert.True(Get<TouchStatus>("TouchStatus").battleCanTouch);
 
-        Run("touch down 0 300 300", "wait 0.5");
+        Run("touch down 0 300 300", "wait 0.5", "touch down 9 900 600", "touch up 9 900 600", "wait 0.1");
         Assert.Equal(Hero.walkSpeed, Hero.currentSpeed);
         Assert.True(Hero.transform.position.x > -50);
         Run("touch up 0 300 300", "wait 0.1");

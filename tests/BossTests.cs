@@ -217,7 +217,7 @@ public class BossTests : BattleTest
         Assert.False(Hero.inputControl.PlayerInput.Jump.enabled);
         Assert.True(Obj("Record").activeSelf);
         Assert.Equal("1", Get<TMPro.TMP_Text>("BattleData_ballCount").text);
-        Run("wait 4");
+        Run("tap escape", "wait 4");
         Assert.False(Obj("Record").activeSelf);
         Assert.Equal(1, Get<CanvasGroup>("GameWinPanel").alpha);
         Run("click ClosePanelButton", "wait 1.1");
@@ -273,7 +273,7 @@ public class BossTests : BattleTest
         Assert.False(Boss.isAttack);
         Assert.True(Boss.anim.GetBool("isEvade"));
         Assert.Equal("wk_appel", Get<AudioSource>("EnemyFXSource").clip.name);
-        Assert.True(appel.IsFinished(Boss));
+        Assert.False(appel.IsFinished(Boss));
         Run("wait 0.05");
         Assert.False(appel.IsFinished(Boss));
         Run("wait 0.6");

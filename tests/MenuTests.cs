@@ -76,6 +76,10 @@ public class MenuTests : GameTest
         Assert.Equal(0.625f, Get<Slider>("VolumeSlider").value, 3);
         Assets.mixer.GetFloat("MasterVolume", out db);
         Assert.Equal(-17.5f, db, 3);
+
+        Get<Slider>("VolumeSlider").direction = Slider.Direction.RightToLeft;
+        Run("click SettingButton", "wait 2", "click SoundTab", "touch down 0 -150 0", "wait 0.05", "touch up 0 -150 0");
+        Assert.Equal(0.875f, Get<Slider>("VolumeSlider").value, 3);
     }
 
     [Fact]

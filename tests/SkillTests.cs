@@ -170,6 +170,19 @@ public class SkillTests : BattleTest
     }
 
     [Fact]
+    public void AFreezeEndsTheBossParryWindowSoItsHitsLandAgain()
+    {
+        EnterFight();
+        HoldBoss(-60, -30);
+        Run("tap q", "wait 0.07");
+        BossData.Parry();
+        Run("wait 0.5");
+        Assert.True(BossData.isFrozen);
+        Run("wait 3.2", "tap j", "wait 0.4");
+        Assert.True(BossData.currentHealth < BossData.maxHealth);
+    }
+
+    [Fact]
     public void AHeavyHitBreaksTheFreezeEarlyWithoutAKnockOut()
     {
         EnterFight();

@@ -69,6 +69,7 @@ public class EnemyEvadeState : BaseState
         // Clearing the flags on exit means a hurt interruption cannot leave isEvade or
         // isPlayerAttack set for the next state.
         currentEnemy.isEvade = false;
+        currentEnemy.anim.SetBool("isEvade", false);
         currentEnemy.isPlayerAttack = false;
     }
 }

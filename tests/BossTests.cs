@@ -131,6 +131,15 @@ public class BossTests : BattleTest
         Run("wait 0.05");
         Assert.Equal("heavyAttack2", BossState);
         Assert.False(Boss.isHurt);
+
+        // A hurt that ends the evade also clears the animator's evade flag.
+        Boss.isHeavyAttack = false;
+        Boss.SwitchState(NPCstate.evade);
+        Assert.True(Boss.anim.GetBool("isEvade"));
+        Boss.anim.Play("heavyHurt");
+        Run("wait 0.05");
+        Assert.Equal("EnemyHurtState", Ai);
+        Assert.False(Boss.anim.GetBool("isEvade"));
     }
 
     [Fact]

@@ -137,7 +137,7 @@ public static class Scenes
             h.buttonBackImage = Image("PastRecordButtonBack", recordButton.transform, enabled: false);
         });
         recordButton.onClick.AddListener(hover.ActivateContent);
-        Button("ClosePastRecordButton", recordContent.transform, "关闭", hover.DeactivateXontent);
+        Button("ClosePastRecordButton", recordContent.transform, "关闭", hover.DeactivateContent);
         EachRecord("PastRecordTime", recordContent.transform);
 
         var choose = Obj("ChooseDifficulty", canvas, active: false, ui: true).transform;

@@ -46,7 +46,7 @@ public class HoverShowRecord : MonoBehaviour, IPointerExitHandler
     /// <summary>
     /// Does nothing at all when content is unassigned, highlight included.
     /// </summary>
-    public void DeactivateXontent()
+    public void DeactivateContent()
     {
         if (content != null)
         {

@@ -69,7 +69,7 @@ public class Enemy : MonoBehaviour
 
     void Update()
     {
-        // Assumes localScale.x is exactly 1 or -1, as FilpTo and the damage handlers set it; any
+        // Assumes localScale.x is exactly 1 or -1, as FlipTo and the damage handlers set it; any
         // other scale truncates to a wrong direction.
         faceDir = (int)transform.localScale.x;
         isFrozen = data.isFrozen;
@@ -100,7 +100,7 @@ public class Enemy : MonoBehaviour
     }
 
 
-    public void FilpTo(Transform target)
+    public void FlipTo(Transform target)
     {
         // No turning while hurt or dead. When the x positions are equal neither branch runs and
         // the facing is kept.

@@ -122,7 +122,7 @@ public class EnemyComboState : BaseState
 
             // The enemy turns toward the player only between steps. playerDir stays as it was on
             // entry, so pushes keep the first direction.
-            currentEnemy.FilpTo(currentEnemy.target);
+            currentEnemy.FlipTo(currentEnemy.target);
         }
 
         // ---------- 结束后回到 Idle ----------

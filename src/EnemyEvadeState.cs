@@ -54,7 +54,7 @@ public class EnemyEvadeState : BaseState
         if (!currentEnemy.isEvade)
         {
             currentEnemy.anim.SetBool("isEvade", false);
-            currentEnemy.FilpTo(currentEnemy.target);
+            currentEnemy.FlipTo(currentEnemy.target);
             currentEnemy.SwitchState(NPCstate.idle);
         }
     }

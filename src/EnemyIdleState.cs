@@ -40,7 +40,7 @@ public class EnemyIdleState : BaseState
             if (decisionTimer <= 0 && !currentEnemy.isAttack) // 如果计时器到达零或低于零
             {
                 decisionTimer = decisionInterval; // 重置计时器
-                currentEnemy.FilpTo(currentEnemy.target);
+                currentEnemy.FlipTo(currentEnemy.target);
                 // 转换模式
                 if (distance >= 120)
                     currentEnemy.SwitchState(NPCstate.run); //转run状态;

@@ -66,7 +66,7 @@ public class EnemyMoveState : BaseState
             if (decisionTimer <= 0) // 如果计时器到达零或低于零
             {
                 decisionTimer = decisionInterval; // 重置计时器
-                currentEnemy.FilpTo(currentEnemy.target);
+                currentEnemy.FlipTo(currentEnemy.target);
                 // 转换模式
                 if (distance <= 50)
                 {
@@ -94,7 +94,7 @@ public class EnemyMoveState : BaseState
                 {
                     currentEnemy.SwitchState(NPCstate.run);
                 }
-                // Wall contact overrides FilpTo so the enemy faces away from the wall it touches.
+                // Wall contact overrides FlipTo so the enemy faces away from the wall it touches.
                 if (currentEnemy.physicsCheck.touchLeftWall)
                 {
                     currentEnemy.transform.localScale = new Vector3(1, 1, 1);

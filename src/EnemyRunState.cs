@@ -48,7 +48,7 @@ public class EnemyRunState : BaseState
             if (decisionTimer <= 0) // 如果计时器到达零或低于零
             {
                 decisionTimer = decisionInterval; // 重置计时器
-                currentEnemy.FilpTo(currentEnemy.target);
+                currentEnemy.FlipTo(currentEnemy.target);
                 // 转换模式
                 if (distance <= 100)
                 {

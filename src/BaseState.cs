@@ -12,7 +12,7 @@ public abstract class BaseState
     // 执行
     public abstract void LogicUpdate();
     // 物理更新
-    public abstract void   PhyscisUpdate();
+    public abstract void   PhysicsUpdate();
     // 退出
     public abstract void OnExit();
 }

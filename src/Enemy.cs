@@ -91,7 +91,7 @@ public class Enemy : MonoBehaviour
 
     void FixedUpdate()
     {
-        currentState.PhyscisUpdate();
+        currentState.PhysicsUpdate();
     }
 
     void OnDisable()

@@ -81,7 +81,7 @@ public class EnemyAttackState : BaseState
         }
     }
 
-    public override void PhyscisUpdate()
+    public override void PhysicsUpdate()
     {
     }
 

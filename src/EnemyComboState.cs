@@ -304,7 +304,7 @@ public class EnemyComboState : BaseState
         currentEnemy.anim.SetBool("runBack", false);
     }
 
-    public override void PhyscisUpdate()
+    public override void PhysicsUpdate()
     {
     }
 }

@@ -59,7 +59,7 @@ public class EnemyEvadeState : BaseState
         }
     }
 
-    public override void PhyscisUpdate()
+    public override void PhysicsUpdate()
     {
     }
 

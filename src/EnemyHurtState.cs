@@ -50,7 +50,7 @@ public class EnemyHurtState : BaseState
         }
     }
 
-    public override void PhyscisUpdate()
+    public override void PhysicsUpdate()
     {
         
     }

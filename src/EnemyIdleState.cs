@@ -67,7 +67,7 @@ public class EnemyIdleState : BaseState
         }
     }
 
-    public override void PhyscisUpdate()
+    public override void PhysicsUpdate()
     {
 
     }

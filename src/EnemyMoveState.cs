@@ -107,7 +107,7 @@ public class EnemyMoveState : BaseState
         }
     }
 
-    public override void PhyscisUpdate()
+    public override void PhysicsUpdate()
     {
         if (currentEnemy.target == null) return;
         // Speed is scaled by the x part of the unit vector, so horizontal speed shrinks when the

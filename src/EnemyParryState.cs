@@ -85,7 +85,7 @@ public class EnemyParryState : BaseState
         currentEnemy.boxColl.offset = new Vector2(-1, 35);
     }
 
-    public override void PhyscisUpdate()
+    public override void PhysicsUpdate()
     {
     }
 

@@ -66,7 +66,7 @@ public class EnemyRunState : BaseState
         }
     }
 
-    public override void PhyscisUpdate()
+    public override void PhysicsUpdate()
     {
         if (currentEnemy.target == null) return;
         Vector2 t = (currentEnemy.target.transform.position - currentEnemy.transform.position).normalized;

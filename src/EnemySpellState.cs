@@ -26,7 +26,7 @@ public class EnemySpellState : BaseState
         currentEnemy.rb.velocity = Vector2.zero;
     }
 
-    public override void PhyscisUpdate()
+    public override void PhysicsUpdate()
     {
     }
 

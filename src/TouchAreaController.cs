@@ -50,7 +50,7 @@ public class TouchAreaController : MonoBehaviour
         if (IsTouchInImageArea(finger.screenPosition) && TouchStatus.Instance.battleCanTouch)
         {
             Debug.Log("触摸在Image区域内！触发逻辑");
-            YourCustomFunction(); // 核心功能
+            InvokeTouchEvent(); // 核心功能
             _activeFingers[finger.index] = finger.screenPosition; // 记录当前手指
             isPerform = true;
         }
@@ -102,7 +102,7 @@ public class TouchAreaController : MonoBehaviour
     /// <summary>
     /// 示例功能逻辑
     /// </summary>
-    void YourCustomFunction()
+    void InvokeTouchEvent()
     {
         Debug.Log("执行核心逻辑");
         touchEvent.Invoke();

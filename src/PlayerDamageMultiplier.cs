@@ -11,7 +11,7 @@ public class PlayerDamageMultiplier : MonoBehaviour
     public Attack downATK;
 
     [Header("原始伤害值")]
-    private int originalSlashDamage;
+    private int originalDownATKDamage;
     private int originalStandDamage;
     private int originalJabDamage;
     private int originalNormalSlashDamage;
@@ -29,7 +29,7 @@ public class PlayerDamageMultiplier : MonoBehaviour
         if (isOriginalDamagesCached) return;
 
         // Originals are read from the attack components once; calling this again has no effect.
-        originalSlashDamage = downATK.Damage;
+        originalDownATKDamage = downATK.Damage;
         originalStandDamage = standAttack.Damage;
         originalJabDamage = jabAttack.Damage;
         originalNormalSlashDamage = normalSlashAttack.Damage;
@@ -40,7 +40,7 @@ public class PlayerDamageMultiplier : MonoBehaviour
     private void ApplyDamageMultiplier(float multiplier)
     {
         // Damage is truncated toward zero, so 7 at multiplier 1.5 would give 10, not 11.
-        downATK.Damage = (int)(originalSlashDamage * multiplier);
+        downATK.Damage = (int)(originalDownATKDamage * multiplier);
         standAttack.Damage = (int)(originalStandDamage * multiplier);
         jabAttack.Damage = (int)(originalJabDamage * multiplier);
         normalSlashAttack.Damage = (int)(originalNormalSlashDamage * multiplier);
@@ -50,7 +50,7 @@ public class PlayerDamageMultiplier : MonoBehaviour
     {
         yield return new WaitForSeconds(delay);
 
-        downATK.Damage = originalSlashDamage;
+        downATK.Damage = originalDownATKDamage;
         standAttack.Damage = originalStandDamage;
         jabAttack.Damage = originalJabDamage;
         normalSlashAttack.Damage = originalNormalSlashDamage;

@@ -143,10 +143,10 @@ public class Spawner : MonoBehaviour
         string originalTag = spawnedChildren[index].tag;
 
         // 初始化BFS相关变量
-        HashSet<int> tagsToDestroy = new HashSet<int>();
+        HashSet<int> toDestroy = new HashSet<int>();
         Queue<int> queue = new Queue<int>();
         queue.Enqueue(index);
-        tagsToDestroy.Add(index);
+        toDestroy.Add(index);
 
         if (isParry)
         {
@@ -227,28 +227,28 @@ public class Spawner : MonoBehaviour
 
         // Stops growing once 4 are found; one step can add both neighbours, so up to 5 may be
         // cleared.
-        while (queue.Count > 0 && tagsToDestroy.Count < 4)
+        while (queue.Count > 0 && toDestroy.Count < 4)
         {
             int currentIndex = queue.Dequeue();
 
             // 检查左相邻
             int leftIndex = currentIndex - 1;
-            if (IsValidIndex(leftIndex) && !tagsToDestroy.Contains(leftIndex))
+            if (IsValidIndex(leftIndex) && !toDestroy.Contains(leftIndex))
             {
                 if (spawnedChildren[leftIndex].tag == originalTag)
                 {
-                    tagsToDestroy.Add(leftIndex);
+                    toDestroy.Add(leftIndex);
                     queue.Enqueue(leftIndex);
                 }
             }
 
             // 检查右相邻
             int rightIndex = currentIndex + 1;
-            if (IsValidIndex(rightIndex) && !tagsToDestroy.Contains(rightIndex))
+            if (IsValidIndex(rightIndex) && !toDestroy.Contains(rightIndex))
             {
                 if (spawnedChildren[rightIndex].tag == originalTag)
                 {
-                    tagsToDestroy.Add(rightIndex);
+                    toDestroy.Add(rightIndex);
                     queue.Enqueue(rightIndex);
                 }
             }
@@ -258,7 +258,7 @@ public class Spawner : MonoBehaviour
         #region 批量摧毁物体并触发事件
 
         // 将HashSet转换为List并按索引降序排序，便于后续批量移除
-        List<int> indicesToRemove = new List<int>(tagsToDestroy);
+        List<int> indicesToRemove = new List<int>(toDestroy);
         // Descending order keeps lower indices valid while RemoveAt shifts later items.
         indicesToRemove.Sort((a, b) => b.CompareTo(a));
 

@@ -65,8 +65,7 @@ public class ForceManager : MonoBehaviour
             // This uses the facing direction, not the direction to the target. It overwrites x
             // velocity every physics step, so x impulses have no lasting effect while this is on.
             // y is kept so gravity still acts.
-            float trueDir = FMFaceDir;
-            rb.velocity = new Vector2(constantVelocitySpeed * trueDir, rb.velocity.y);
+            rb.velocity = new Vector2(constantVelocitySpeed * FMFaceDir, rb.velocity.y);
         }
     }
 
@@ -170,18 +169,18 @@ protected float CalculateDistance()
 /// <summary>
 /// 带距离的冲力
 /// </summary>
-/// <param name="type"></param>
+/// <param name="direction"></param>
 /// <param name="duration"></param>
 /// <returns></returns>
-IEnumerator MoveToTarget(int type, float duration)
+IEnumerator MoveToTarget(int direction, float duration)
     {
 
         // Moving right while facing right stops 20 short of the target (target x 100 gives 80),
         // and the mirror case is the same. Otherwise the body moves 20 in the facing direction.
         // y and z stay where the move starts.
         targetPosition = startPosition;
-        if (type == 1 && FMFaceDir == 1) targetPosition.x = targetPos.position.x - constantSpace;
-        else if (type == -1 && FMFaceDir == -1) targetPosition.x = targetPos.position.x + constantSpace;
+        if (direction == 1 && FMFaceDir == 1) targetPosition.x = targetPos.position.x - constantSpace;
+        else if (direction == -1 && FMFaceDir == -1) targetPosition.x = targetPos.position.x + constantSpace;
         else targetPosition.x = targetPosition.x + constantSpace * FMFaceDir;
 
         // 移动协程
@@ -205,20 +204,20 @@ IEnumerator MoveToTarget(int type, float duration)
     /// <summary>
     /// 判断方向和距离并返回力
     /// </summary>
-    /// <param name="type1"></param>
-    /// <param name="type2"></param>
+    /// <param name="direction"></param>
+    /// <param name="forceType"></param>
     /// <returns></returns>
-    public Vector2 ApplyForce(int type1, int type2)
+    public Vector2 ApplyForce(int direction, int forceType)
     {
         if (targetPos != null)
         {
             Debug.Log("ApplyForce");
-            // type1 is the sign (-1 or 1). type2 picks force1 to force4. Any other pair, including
-            // type2 0, gives a zero vector.
-            switch (type1)
+            // direction is the sign (-1 or 1). forceType picks force1 to force4. Any other pair,
+            // including forceType 0, gives a zero vector.
+            switch (direction)
             {
                 case -1:
-                    switch (type2)
+                    switch (forceType)
                     {
                         case 1: return new Vector2(-force1, 0);
                         case 2: return new Vector2(-force2, 0);
@@ -227,7 +226,7 @@ IEnumerator MoveToTarget(int type, float duration)
                     }
                     break;
                 case 1:
-                    switch (type2)
+                    switch (forceType)
                     {
                         case 1: return new Vector2(force1, 0);
                         case 2: return new Vector2(force2, 0);

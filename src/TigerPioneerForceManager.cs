@@ -59,7 +59,7 @@ public class TigerPioneerForceManager : ForceManager
         // 当距离<=10时
         if (CalculateDistance() <= 10)
         {
-            // Within 10, type2 0 gives a zero vector, so no push is applied.
+            // Within 10, forceType 0 gives a zero vector, so no push is applied.
             return ApplyForce(FMFaceDir, 0);
         }
         else

@@ -1218,8 +1218,7 @@ public class Character : MonoBehaviour
         // equal the normalized vector is zero and no push is applied.
         Vector2 dir = new Vector2(transform.position.x - attacker.position.x, 0).normalized;
         data.globelParryCounter = 0;
-        // The damage is truncated to int before it is added to the running injury total.
-        CountManager.Instance.cumulativeInjury += (int)damage;
+        CountManager.Instance.cumulativeInjury += damage;
         // The thresholds are 45 and above 45, so exactly one branch runs for any damage value.
         if (damage <= 45f)
         {

@@ -85,7 +85,7 @@ public class PlayerStatBar : MonoBehaviour
             currentDrinkCount = 0;
             drinkEmpty?.Invoke(true);
         }
-        drinkChangeTargetAmount = (float)currentDrinkCount / (float)maxDrinkCount;
+        drinkChangeTargetAmount = (float)currentDrinkCount / maxDrinkCount;
 
         
 

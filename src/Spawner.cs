@@ -113,7 +113,7 @@ public class Spawner : MonoBehaviour
             {
                 // Slot i lies i spacings from the spawn point; slot 3 at 210 spacing sits 630
                 // along x.
-                Vector3 targetPos = spawnPoint.position + (float)(i) * currentSpacing;
+                Vector3 targetPos = spawnPoint.position + i * currentSpacing;
 
                 spawnedChildren[i].transform.DOMove(targetPos, moveDuration);
             }

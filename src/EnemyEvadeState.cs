@@ -33,7 +33,6 @@ public class EnemyEvadeState : BaseState
         if (currentEnemy.target == null || currentEnemy.isHurt)
             return;
 
-        Vector2 t = (currentEnemy.target.transform.position - currentEnemy.transform.position).normalized;
         currentEnemy.anim.SetBool("isEvade", true);
 
         //触发无敌帧

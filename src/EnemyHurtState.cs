@@ -21,7 +21,6 @@ public class EnemyHurtState : BaseState
         currentEnemy.isAttack = false;
         currentEnemy.isEvade = false;
         currentEnemy.isSpell = false;
-        currentEnemy.isEvade = false;
         currentEnemy.anim.SetBool("isAttack", false);
         // Reset every attack and evade trigger so none queued before the hit fires after recovery.
         currentEnemy.anim.ResetTrigger("slash");

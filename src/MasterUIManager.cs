@@ -74,7 +74,7 @@ public class MasterUIManager : MonoBehaviour
         // Inverse of the mixer mapping: -80 dB gives 0, 0 dB gives 0.8, and 20 dB gives 1.
         float uiValue = (amount + 80) / 100;
 
-        volumeSlider.value = (amount + 80) / 100;
+        volumeSlider.value = uiValue;
 
         // 保存到PlayerPrefs
         PlayerPrefs.SetFloat(VOLUME_PREF_KEY, uiValue);

@@ -96,7 +96,7 @@ public class UIManager : MonoBehaviour
     {
         // Inverse of the mapping in InitializeVolumeSettings; -80 gives 0 and 20 gives 1.
         float newTargetValue= (amount + 80) / 100;
-        volumeSlider.value = (amount + 80) / 100;
+        volumeSlider.value = newTargetValue;
 
         //保存音量信息
         PlayerPrefs.SetFloat(VOLUME_PREF_KEY, newTargetValue);

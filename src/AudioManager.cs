@@ -84,8 +84,8 @@ public class AudioManager : MonoBehaviour
     /// </summary>
     public void EnemyStopBGM()
     {
-        // 100f/1000 is a 0.1 second fade, much shorter than the 2 seconds used on player death.
-        StartCoroutine(FadeOutMusic(100f / 1000));
+        // A 0.1 second fade, much shorter than the 2 seconds used on player death.
+        StartCoroutine(FadeOutMusic(0.1f));
     }
 
     // 淡出协程

@@ -27,8 +27,7 @@ public class ParryLight : MonoBehaviour
             isEffectActive = false;
         }
 
-        // The non-short-circuit & is harmless here because both operands are plain bools.
-        if(!isEffectActive & isParry)
+        if(!isEffectActive && isParry)
         {
             lightTip.enabled = true;
             isEffectActive = true;

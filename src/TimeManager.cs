@@ -1,6 +1,5 @@
 using UnityEngine;
 using TMPro;
-using System.Diagnostics;
 using DG.Tweening;
 
 /// <summary>
@@ -83,20 +82,20 @@ public class TimeManager : MonoBehaviour
     {
         string recordKey = boss + "-" + difficulty;
         float oldRecord = PlayerPrefs.GetFloat(recordKey, float.PositiveInfinity);
-        UnityEngine.Debug.Log(oldRecord);
+        Debug.Log(oldRecord);
         if (time < oldRecord)
         {
             PlayerPrefs.SetFloat(recordKey, time);
             PlayerPrefs.Save();
             panel_new.SetActive(true);
             anim_new.SetActive(true);
-            UnityEngine.Debug.Log("新纪录");
+            Debug.Log("新纪录");
         }
         else
         {
             panel_new.SetActive(false);
             anim_new.SetActive(false);
-            UnityEngine.Debug.Log("旧纪录");
+            Debug.Log("旧纪录");
         }
     }
 

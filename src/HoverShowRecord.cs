@@ -10,7 +10,7 @@ public class HoverShowRecord : MonoBehaviour, IPointerExitHandler
 {
     public GameObject content; // 引用需要显示/隐藏的内容
 
-    private UnityEngine.UI.Button button; // 自身的Button组件
+    private Button button; // 自身的Button组件
     public Image buttonBackImage;
 
     private ButtonHoverEffect buttonHoverEffect;
@@ -27,7 +27,7 @@ public class HoverShowRecord : MonoBehaviour, IPointerExitHandler
             content.SetActive(false);
         }
 
-        button = GetComponent<UnityEngine.UI.Button>();
+        button = GetComponent<Button>();
         buttonHoverEffect = GetComponent<ButtonHoverEffect>();
         button.onClick.AddListener(OnButtonClicked);
 
